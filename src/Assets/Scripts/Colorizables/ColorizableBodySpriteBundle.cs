@@ -1,0 +1,16 @@
+using Assets.Plugins.RichUnity.Save.Data;
+using Assets.Scripts.Ponies;
+
+namespace Assets.Scripts.Colorizables
+{
+    /// <summary>
+    /// Stores an applied body colour in the parent Pony's data.
+    /// </summary>
+    public class ColorizableBodySpriteBundle : ColorizableSpriteBundle
+    {
+        public override void OnColorApply()
+        {
+            transform.parent.GetComponent<Pony>().ponyData.BodyColor = Color;
+        }
+    }
+}

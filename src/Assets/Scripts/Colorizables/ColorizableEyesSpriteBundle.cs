@@ -1,0 +1,16 @@
+using Assets.Plugins.RichUnity.Save.Data;
+using Assets.Scripts.Ponies;
+
+namespace Assets.Scripts.Colorizables
+{
+    /// <summary>
+    /// Stores an applied eye colour in the parent Pony's data.
+    /// </summary>
+    public class ColorizableEyesSpriteBundle : ColorizableSpriteBundle
+    {
+        public override void OnColorApply()
+        {
+            transform.parent.GetComponent<Pony>().ponyData.EyesColor = Color;
+        }
+    }
+}

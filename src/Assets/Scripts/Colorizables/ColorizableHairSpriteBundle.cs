@@ -1,0 +1,16 @@
+using Assets.Plugins.RichUnity.Save.Data;
+using Assets.Scripts.Ponies;
+
+namespace Assets.Scripts.Colorizables
+{
+    /// <summary>
+    /// Stores an applied hair colour in the parent Pony's data.
+    /// </summary>
+    public class ColorizableHairSpriteBundle : ColorizableSpriteBundle
+    {
+        public override void OnColorApply()
+        {
+            transform.parent.GetComponent<Pony>().ponyData.HairColor = Color;
+        }
+    }
+}

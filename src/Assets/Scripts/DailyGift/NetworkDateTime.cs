@@ -1,0 +1,22 @@
+using System;
+using System.Globalization;
+using System.Net;
+
+namespace Assets.Scripts.DailyGift
+{
+    /// <summary>
+    /// Reads current UTC time from the HTTP Date header of a web response.
+    /// </summary>
+    public static class NetworkDateTime
+    {
+        public static DateTime GetNistDateTime()
+        {
+            var response = WebRequest.Create("http://www.microsoft.com");
+            var webResponse = response.GetResponse();
+            var dat = webResponse.Headers["date"];
+            // RFC 1123 header format; throws if the header is missing or differs.
+            return DateTime.ParseExact(dat, "ddd, dd MMM yyyy HH:mm:ss 'GMT'", CultureInfo.InvariantCulture.DateTimeFormat,
+                       DateTimeStyles.AssumeUniversal);
+        }
+    }
+}

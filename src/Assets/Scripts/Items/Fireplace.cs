@@ -1,0 +1,136 @@
+using System.Collections.Generic;
+
+using UnityEngine;
+using UnityEngine.Events;
+
+using Ponies;
+
+using Assets.Plugins.RichUnity.Audio;
+using Assets.Plugins.RichUnity.Timers;
+
+namespace Assets.Scripts.Items
+{
+    public class Fireplace : MonoBehaviour
+    {
+        public bool IsFireOn { get; set; }
+
+        public InWorldButton UseButton;
+        public GameObject Fire;
+
+        void Start()
+        {
+            UseButton.OnClickEvent.AddListener(OnUseButtonClick);
+        }
+
+        private void OnUseButtonClick()
+        {
+            // Toggles on the Fire object's active state; IsFireOn just mirrors it.
+            if (Fire.activeSelf)
+            {
+                Fire.GetComponent<SoundSource>().StopSound();
+                Fire.SetActive(false);
+                IsFireOn = false;
+            }
+            else
+            {
+                Fire.SetActive(true);
+                Fire.GetComponent<SoundSource>().PlaySoundRandomPitch();
+                IsFireOn = true;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Trigger zone that, while ponies are inside, periodically raises their stats at random.
+    /// </summary>
+    public class FireplaceArea : MonoBehaviour
+    {
+        UnityEventTimer damageTimer = new UnityEventTimer();
+
+        List<Pony> ponies = new List<Pony>();
+
+
+        float BeginWashTime = 4f;
+        float EndWashTime = 7f;
+
+
+        public void Start()
+        {
+            damageTimer.EndedEvent.AddListener(OnDamageTimerEnded);
+            damageTimer.Looped = true;
+        }
+
+        private float NewTimeLimit()
+        {
+            // Each tick waits a random 4 to 7 seconds.
+            return UnityEngine.Random.Range(BeginWashTime, EndWashTime);
+        }
+
+        private void OnDamageTimerEnded()
+        {
+            foreach (var pony in ponies)
+            {
+                var val = UnityEngine.Random.value;
+                // Per pony: 70% chance of a gain; of those, 50% Fun, 30% Rest, 20% Health.
+                if (val >= 0.3f)
+                {
+                    var val1 = UnityEngine.Random.value;
+                    if (val1 >= 0.5f) pony.AddProperty(pony.ponyData.Fun, 1);
+                    else if (val1 >= 0.2f) pony.AddProperty(pony.ponyData.Rest, 1);
+                    else pony.AddProperty(pony.ponyData.Health, 1);
+                }
+
+                // Runs once per pony, so only the last draw sets the next interval.
+                damageTimer.TimeLimit = NewTimeLimit();
+            }
+        }
+
+        private void OnTriggerEnter2D(Collider2D other)
+        {
+            if (other.tag == "Pony")
+            {
+                // The timer starts only for the first pony to enter; later ones join the running
+                // loop.
+                if (ponies.Count == 0)
+                {
+                    damageTimer.Looped = true;
+                    damageTimer.Start();
+                }
+                // A pony's collider is expected one level below the Pony object.
+                ponies.Add(other.gameObject.transform.parent.GetComponent<Pony>());
+            }
+        }
+
+        public void Update()
+        {
+            if (ponies.Count != 0)
+                damageTimer.Update(Time.deltaTime);
+        }
+
+        /// <summary>
+        /// Empties the list and stops the timer without firing its event; the loop is re-armed on
+        /// the next entry.
+        /// </summary>
+        public void ClearFocus()
+        {
+            ponies.Clear();
+            damageTimer.EndNoEvent();
+            damageTimer.Looped = false;
+        }
+
+        private void OnTriggerExit2D(Collider2D other)
+        {
+            if (other.gameObject.tag == "Pony")
+            {
+                ponies.Remove(other.gameObject.transform.parent.GetComponent<Pony>());
+                if (ponies.Count == 0)
+                    ClearFocus();
+            }
+        }
+
+        private void OnDisable()
+        {
+            ClearFocus();
+        }
+    }
+}

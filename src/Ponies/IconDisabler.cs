@@ -1,0 +1,18 @@
+using UnityEngine;
+
+namespace Ponies
+{
+    public class IconDisabler : MonoBehaviour
+    {
+
+        /// <summary>
+        /// Needs a PropertyChangedIcon on this object or a parent.
+        /// </summary>
+        public void Disable()
+        {
+            var propChanIcon = GetComponentInParent<PropertyChangedIcon>();
+            propChanIcon.Disable();
+        }
+
+    }
+}
