@@ -164,11 +164,45 @@ namespace UnityEngine
             {
                 Component c = (Component)Activator.CreateInstance(type, true);
                 c.gameObjectRef = go;
+                if (c is MonoBehaviour)
+                {
+                    FillSerializedFields(c);
+                }
                 return c;
             }
             finally
             {
                 constructingFor = previous;
+            }
+        }
+
+        /// <summary>
+        /// As Unity's serializer does for a script added in the editor: a serialized field (public or [SerializeField]) of a
+        /// [Serializable] class, an array or a List is never null.
+        /// </summary>
+        static void FillSerializedFields(object target)
+        {
+            for (Type t = target.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            {
+                foreach (System.Reflection.FieldInfo f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
+                    | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || f.IsNotSerialized || (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) || f.GetValue(target) != null)
+                    {
+                        continue;
+                    }
+                    Type ft = f.FieldType;
+                    if (ft.IsArray)
+                    {
+                        f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
+                    }
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)
+                        || ft.IsClass && !ft.IsAbstract && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && ft != typeof(string)
+                        && ft.GetConstructor(Type.EmptyTypes) != null)
+                    {
+                        f.SetValue(target, Activator.CreateInstance(ft));
+                    }
+                }
             }
         }
 
