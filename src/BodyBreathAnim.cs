@@ -30,7 +30,7 @@ public class BodyBreathAnim : MonoBehaviour
     {
     	// Breathing runs only in the Normal state, and the limbs keep their last offsets in other
     	// states.
-    	if (pony.ponyData.state == State.Normal)
+    	if (pony.ponyData.state == State.Idle)
     	{
 	    	// t goes 0 to 1 and back, one full cycle every 2 s at frequency 0.5.
 	    	t = Mathf.PingPong(Time.time * frequency, 1f);

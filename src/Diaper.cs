@@ -50,7 +50,7 @@ public class Diaper : Toy
         {   
 		    // Only a clean nappy goes on a foal; otherwise it is nudged one unit left instead of
 		    // being put on.
-		    if(pony.ponyData.age != PonyAgeType.Foal || IsDirty)
+		    if(pony.ponyData.age != Age.Baby || IsDirty)
 		    {
                 ShiftLeft();
 		        return;

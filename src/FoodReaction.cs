@@ -25,7 +25,7 @@ public class FoodReaction : MonoBehaviour {
     void Update()
     {
         // Satiety at or below 6 counts as hungry.
-        if (pony.ponyData.state == Ponies.State.Alive && (int)pony.ponyData.Satiety <= 6 && food != null)
+        if (pony.ponyData.state == Ponies.State.Idle && (int)pony.ponyData.Satiety <= 6 && food != null)
         {
             var dir = (food.transform.position - pony.body.transform.position);
             if (dir.magnitude < 5.0f)

@@ -4,14 +4,12 @@ using Assets.Scripts.Colorizables;
 using Assets.Plugins.RichUnity.Timers;
 using Assets.Plugins.RichUnity.Properties;
 using Assets.Scripts.UI.Ponies;
-using Assets.Scripts.Math;
 using Assets.Plugins.RichUnity.Math;
 using Ponies.DialogTrees;
 using Assets.Scripts.Dragging;
 using Assets.Scripts.Pony.Appearance;
 using Assets.Scripts.Pony.ObjectActions;
 using Assets.Scripts.Items;
-using Assets.Scripts.UI.Local.Dialogs;
 using Ponies.Appearance;
 using Assets.Plugins.RichUnity.Cameras;
 using Assets.Scripts.Managers;
@@ -316,7 +314,7 @@ namespace Ponies
             {
                 // Crying faces are swapped for sleeping ones. Waking with a Bad mood starts crying
                 // again.
-                if (ponyData.mood == Mood.Bad)
+                if (ponyData.mood == Mood.Crying)
                 {
                     StopCry();
                 }
@@ -324,7 +322,7 @@ namespace Ponies
             }
             else if (newState == State.Idle) // On Sleep -> Idle
             {
-                if (ponyData.mood == Mood.Bad)
+                if (ponyData.mood == Mood.Crying)
                 {
                     StartCry();
                 }
@@ -350,11 +348,11 @@ namespace Ponies
 
             if (ponyData.mood != newMood)
             {
-                if (newMood == Mood.Bad)
+                if (newMood == Mood.Crying)
                 {
                     StartCry();
                 }
-                else if (ponyData.mood == Mood.Bad)
+                else if (ponyData.mood == Mood.Crying)
                 {
                     StopCry();
                 }

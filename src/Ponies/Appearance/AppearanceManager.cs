@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Assets.Plugins.RichUnity.Utils;
-using ProductionCode.Interfaces;
 using Ponies;
 
 namespace Ponies.Appearance

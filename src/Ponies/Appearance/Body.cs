@@ -72,7 +72,7 @@ namespace Ponies.Appearance
         {
             // Closes an open dialog only when it belongs to this pony; a dialog for another pony
             // stays open.
-            if (PonyDialogWindowUI.instance != null && PonyDialogWindowUI.instance.pony == this)
+            if (PonyDialogWindowUI.instance != null && PonyDialogWindowUI.instance.pony == GetComponentInParent<Pony>())
             {
                 PonyDialogWindowUI.instance.EndDialog();
             }

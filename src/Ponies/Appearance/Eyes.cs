@@ -18,7 +18,7 @@ namespace Ponies.Appearance
         public Assets.Plugins.RichUnity.Utils.SpriteBundle eyeLidsBundle;
 
         private new Animator animator;
-        private Assets.Plugins.RichUnity.Spawners.ObjectPool pool;
+        private Assets.Plugins.RichUnity.Spawners.ObjectPool.ObjectPool pool;
 
         public State state = State.Opened;
         private Assets.Plugins.RichUnity.Timers.UnityEventTimersBundle<string> eventTimersBundle = new Assets.Plugins.RichUnity.Timers.UnityEventTimersBundle<string>();
@@ -31,7 +31,7 @@ namespace Ponies.Appearance
         void Awake()
         {
             animator = GetComponent<Animator>();
-            pool = GetComponentInParent<Assets.Plugins.RichUnity.Spawners.ObjectPool>();
+            pool = GetComponentInParent<Assets.Plugins.RichUnity.Spawners.ObjectPool.ObjectPool>();
             InstantiateBasicTimers();
         }
 

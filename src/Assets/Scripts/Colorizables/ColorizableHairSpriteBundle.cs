@@ -1,5 +1,4 @@
 using Assets.Plugins.RichUnity.Save.Data;
-using Assets.Scripts.Ponies;
 
 namespace Assets.Scripts.Colorizables
 {
@@ -10,7 +9,7 @@ namespace Assets.Scripts.Colorizables
     {
         public override void OnColorApply()
         {
-            transform.parent.GetComponent<Pony>().ponyData.HairColor = Color;
+            transform.parent.GetComponent<Ponies.Pony>().ponyData.HairColor = Color;
         }
     }
 }

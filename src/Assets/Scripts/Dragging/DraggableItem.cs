@@ -1,6 +1,6 @@
 using Assets.Scripts.Items;
 using Assets.Scripts.Managers;
-using Assets.Scripts.Ponies;
+using Ponies;
 using Assets.Scripts.UI;
 using UnityEngine;
 using UnityEngine.Events;

@@ -14,7 +14,7 @@ namespace Assets.Scripts.Dragging
         /// Dragging moves a TargetJoint2D target, so the pony is pulled by physics toward the
         /// cursor instead of teleported.
         /// </summary>
-        public Pony Pony { get; private set; }
+        public Ponies.Pony Pony { get; private set; }
 
         public override Vector2 Target
         {
@@ -41,7 +41,7 @@ namespace Assets.Scripts.Dragging
             MovingAreaPercent = 0.5f;
             TargetJoint = GetComponent<TargetJoint2D>();
             // Expects this component two levels below the Pony object in the hierarchy.
-            Pony = transform.parent.parent.GetComponent<Pony>();
+            Pony = transform.parent.parent.GetComponent<Ponies.Pony>();
         }
 
         public override void OnDragBegin()
@@ -54,7 +54,7 @@ namespace Assets.Scripts.Dragging
                 if (GameStateManager.Instance != null) GameStateManager.Instance.State = GameStateManager.States.DragPony;
                 // Dead or dreaming ponies keep their state; any other state is reset to Idle while
                 // held.
-                if (Pony.ponyData.state != State.Death && Pony.ponyData.state != State.Dream) Pony.SetState(State.Idle);
+                if (Pony.ponyData.state != State.Death && Pony.ponyData.state != State.Sleep) Pony.SetState(State.Idle);
             }
         }
 

@@ -47,7 +47,7 @@ namespace Assets.Scripts.Items
     {
         UnityEventTimer damageTimer = new UnityEventTimer();
 
-        List<Pony> ponies = new List<Pony>();
+        List<Ponies.Pony> ponies = new List<Ponies.Pony>();
 
 
         float BeginWashTime = 4f;
@@ -97,7 +97,7 @@ namespace Assets.Scripts.Items
                     damageTimer.Start();
                 }
                 // A pony's collider is expected one level below the Pony object.
-                ponies.Add(other.gameObject.transform.parent.GetComponent<Pony>());
+                ponies.Add(other.gameObject.transform.parent.GetComponent<Ponies.Pony>());
             }
         }
 
@@ -122,7 +122,7 @@ namespace Assets.Scripts.Items
         {
             if (other.gameObject.tag == "Pony")
             {
-                ponies.Remove(other.gameObject.transform.parent.GetComponent<Pony>());
+                ponies.Remove(other.gameObject.transform.parent.GetComponent<Ponies.Pony>());
                 if (ponies.Count == 0)
                     ClearFocus();
             }

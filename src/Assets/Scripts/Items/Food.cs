@@ -25,7 +25,7 @@ namespace Assets.Scripts.Items
         protected UnityEventTimer StartEatTimer = new UnityEventTimer();
         protected UnityEventTimer NextHrumHrumTimer = new UnityEventTimer();
 
-        Pony pony;
+        Ponies.Pony pony;
         int toughness;
 
         protected override PlayItemsData.PlayItemData InstantiateData()
@@ -118,7 +118,7 @@ namespace Assets.Scripts.Items
 
             if (collision.tag == "Pony")
             {
-                pony = collision.transform.parent.GetComponent<Pony>();
+                pony = collision.transform.parent.GetComponent<Ponies.Pony>();
                 StartEatTimer.Start();
             }
         }

@@ -52,7 +52,7 @@ namespace Assets.Scripts.Items
 		public void StartSuck()
 		{
 			// Starts only for a free pony that is not already sucking something else.
-			if (pony != null && pony.ponyData.state == PonyState.Free && sucking == false)
+			if (pony != null && pony.ponyData.state == State.Idle && sucking == false)
 			{
 				if (pony.Sucking == true)
 				{

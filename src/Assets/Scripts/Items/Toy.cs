@@ -9,7 +9,7 @@ namespace Assets.Scripts.Items
 	/// </summary>
 	abstract public class Toy : PlayItem
 	{
-		protected Pony pony;
+		protected Ponies.Pony pony;
 		protected Rigidbody2D rigidBody;
 
 		public virtual void Start()
@@ -28,7 +28,7 @@ namespace Assets.Scripts.Items
 			if (collision.tag == "Pony")
 			{
 				// The pony's component sits on the parent of the tagged collider.
-				pony = collision.transform.parent.GetComponent<Pony>();
+				pony = collision.transform.parent.GetComponent<Ponies.Pony>();
 			}
 		}
 

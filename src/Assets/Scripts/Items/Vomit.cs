@@ -1,6 +1,5 @@
 using Ponies;
 using Ponies.Appearance;
-using Ponies.Mouth;
 using Assets.Plugins.RichUnity.Audio;
 using Assets.Plugins.RichUnity.Timers;
 using UnityEngine;

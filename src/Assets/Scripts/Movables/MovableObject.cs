@@ -1,5 +1,5 @@
 using Assets.Scripts.Items;
-using Assets.Scripts.Save.Data.FurnitureData;
+using static Assets.Scripts.Save.Data.FurnitureData;
 using UnityEngine;
 
 namespace Assets.Scripts.Movables

@@ -6,7 +6,6 @@ using Assets.Scripts.Save.DataLoaders;
 using Assets.Plugins.RichUnity.UI;
 using Assets.Scripts.Coins;
 using UnityEngine.UI;
-using Assets.Scripts.NewFolder;
 using Assets.Scripts.Managers;
 using Assets.Plugins.RichUnity.Lerps;
 

@@ -1,8 +1,6 @@
 using Assets.Scripts.Items;
 using Assets.Scripts.Managers;
 using Assets.Scripts.Pony.ObjectActions;
-using Assets.Scripts.Pony.ObjectActions.HideActions;
-using Assets.Scripts.Pony.ObjectActions.RevealActions;
 using UnityEngine;
 
 namespace Assets.Scripts.Selectables

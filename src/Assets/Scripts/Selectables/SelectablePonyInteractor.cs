@@ -1,7 +1,5 @@
 using Assets.Scripts.Managers;
 using Assets.Scripts.Pony.ObjectActions;
-using Assets.Scripts.Pony.ObjectActions.HideActions;
-using Assets.Scripts.Pony.ObjectActions.RevealActions;
 using Ponies;
 using UnityEngine;
 

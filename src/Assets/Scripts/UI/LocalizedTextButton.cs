@@ -1,4 +1,3 @@
-using Assets.Scripts.PopUp;
 using SmartLocalization;
 using UnityEngine;
 using UnityEngine.UI;

@@ -41,7 +41,7 @@ namespace Assets.Scripts.Pony.ObjectActions
             soundSource.PlaySound();
 
             // Coins drop only when mood is above Upset.
-            if (Pony.ponyData.mood > Mood.Upset && PonyConstants.CoinDropRandom)
+            if (Pony.ponyData.mood > Mood.Sad && PonyConstants.CoinDropRandom)
             {
                 coinSource.Spawn();
             }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Events;
-using SpriteEffects;
 using Assets.Plugins.RichUnity.Lerps;
 using Ponies;
 using UnityEngine.SceneManagement;
@@ -63,7 +62,7 @@ namespace Assets.Scripts.Pony.ObjectActions
 
                 Pony.AddProperty(Pony.ponyData.Fun, 1);  
 
-                if (Pony.ponyData.mood > Mood.Depressive && PonyConstants.CoinDropRandom)
+                if (Pony.ponyData.mood > Mood.Crying && PonyConstants.CoinDropRandom)
                 {
                     coinSource.Spawn();
                 }

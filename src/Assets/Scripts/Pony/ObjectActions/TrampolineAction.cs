@@ -66,7 +66,7 @@ namespace Assets.Scripts.Pony.ObjectActions
                 {
                     Pony.AddProperty(Pony.ponyData.Fun, 1);
 
-                    if (Pony.ponyData.mood > Mood.Depressive && PonyConstants.CoinDropRandom)
+                    if (Pony.ponyData.mood > Mood.Crying && PonyConstants.CoinDropRandom)
                     {
                         coinSource.Spawn();
                     }

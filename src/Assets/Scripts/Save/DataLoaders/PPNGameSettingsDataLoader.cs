@@ -2,7 +2,6 @@ using System;
 using Assets.Plugins.RichUnity.Audio;
 using Assets.Plugins.RichUnity.Save.Data;
 using Assets.Plugins.RichUnity.Save.DataLoaders;
-using SimpleJSON;
 using SmartLocalization;
 using UnityEngine;
 

@@ -5,7 +5,7 @@ using Assets.Plugins.RichUnity.UI;
 using Assets.Scripts.Coins;
 using Assets.Scripts.Managers;
 using Assets.Scripts.Items;
-using Assets.Scripts.Save.Data.InventoryData;
+using static Assets.Scripts.Save.Data.InventoryData;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,7 @@
 using Assets.Plugins.RichUnity.UI;
 using Assets.Scripts.Managers;
 using Assets.Scripts.Items;
-using Assets.Scripts.Save.Data.InventoryData;
+using static Assets.Scripts.Save.Data.InventoryData;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

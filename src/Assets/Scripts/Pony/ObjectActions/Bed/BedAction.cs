@@ -67,7 +67,7 @@ namespace Assets.Scripts.Pony.ObjectActions.Bed
             base.OnDo();
 
             // An older pony is released at once, after the bed setup in base.OnDo has already run.
-            if(Pony.ponyData.age > AgeStatus.Little)
+            if(Pony.ponyData.age > Age.Baby)
                 Undo();
         }
 

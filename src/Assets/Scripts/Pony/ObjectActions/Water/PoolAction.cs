@@ -36,7 +36,7 @@ namespace Assets.Scripts.Pony.ObjectActions.Water
             SoundSource.PlaySound();
 
             // Coins drop only when mood is above Upset.
-            if (Pony.ponyData.mood > Mood.Upset && PonyConstants.CoinDropRandom)
+            if (Pony.ponyData.mood > Mood.Sad && PonyConstants.CoinDropRandom)
             {
                 coinSource.Spawn();
             }

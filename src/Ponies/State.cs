@@ -1,0 +1,12 @@
+namespace Ponies
+{
+    /// <summary>
+    /// What the pony is doing: awake, asleep or dead.
+    /// </summary>
+    public enum State
+    {
+        Idle,
+        Sleep,
+        Death
+    }
+}
