@@ -531,6 +531,8 @@ namespace UnityEngine
             {
                 Time.BeginFrame(dt);
                 ProcessSceneLoads();
+                // What a loaded scene's Awake destroyed is gone before any Start.
+                ProcessDestroyQueue();
                 foreach (MonoBehaviour mb in behaviours.ToArray())
                 {
                     if (!mb.started && mb.enabledState && ShouldBeEnabled(mb))

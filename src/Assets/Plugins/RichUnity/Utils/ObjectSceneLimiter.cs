@@ -4,8 +4,9 @@ using UnityEngine.SceneManagement;
 namespace Assets.Plugins.RichUnity.Utils
 {
     /// <summary>
-    /// An object that belongs to the scenes in SceneNames (a persistent one, for example): each
-    /// time a scene is loaded it is active in a listed scene and deactivated in any other.
+    /// An object that belongs to the scenes in SceneNames (a persistent one, for example): it
+    /// goes on through the listed scenes and is destroyed when any other scene is loaded, so
+    /// that scene's own copy starts afresh when the player comes back.
     /// </summary>
     public class ObjectSceneLimiter : MonoBehaviour
     {
@@ -29,7 +30,10 @@ namespace Assets.Plugins.RichUnity.Utils
             {
                 return;
             }
-            gameObject.SetActive(ContainsScene(scene.name));
+            if (!ContainsScene(scene.name))
+            {
+                Destroy(gameObject);
+            }
         }
 
         public bool ContainsScene(string sceneName)
