@@ -150,6 +150,11 @@ namespace Host
             hud.PonyHud = PonyHudObject(hudObject);
 
             PonyCreatorDialog(canvas);
+            HomeSceneLife(canvas);
+            HomeSceneItems(canvas);
+            HomeSceneShop(canvas);
+            HomeSceneFurniture(canvas);
+            HomeSceneLocations(canvas);
         }
 
         /// <summary>

@@ -27,7 +27,25 @@ namespace Host
             UnityHost.RegisterScene(HomeSceneName, HomeScene);
             UnityHost.RegisterScene(PonyCreationScene, PonyCreation);
             RegisterResources();
+            RegisterLife();
+            RegisterItems();
+            RegisterShop();
+            RegisterFurniture();
+            RegisterLocations();
         }
+
+        // Each job area adds its prefabs, scenes and Resources in a file of its own
+        // (Layouts.<Area>.cs), and its part of HomeScene through the matching HomeScene... method.
+        static partial void RegisterLife();
+        static partial void RegisterItems();
+        static partial void RegisterShop();
+        static partial void RegisterFurniture();
+        static partial void RegisterLocations();
+        static partial void HomeSceneLife(GameObject canvas);
+        static partial void HomeSceneItems(GameObject canvas);
+        static partial void HomeSceneShop(GameObject canvas);
+        static partial void HomeSceneFurniture(GameObject canvas);
+        static partial void HomeSceneLocations(GameObject canvas);
 
         /// <summary>
         /// The Resources prefabs: the play items that PlayItemsManager loads by name at a scene's
