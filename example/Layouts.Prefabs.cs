@@ -287,15 +287,17 @@ namespace Host
         {
             var root = UnityHost.CreatePrefab("PropertyChangedIcon");
             var icon = root.AddComponent<PropertyChangedIcon>();
-            icon.SpriteRenderer = Renderer(root, "Icon");
+            // The animated sprite: its Animator's clip ends with an event that IconDisabler takes.
+            var sprite = Obj("Sprite", root);
+            icon.SpriteRenderer = Renderer(sprite, "Icon");
             icon.HealthIcons = new[] { Sprite("HealthPlus"), Sprite("HealthMinus") };
             icon.RestIcons = new[] { Sprite("RestPlus"), Sprite("RestMinus") };
             icon.ToiletIcons = new[] { Sprite("ToiletPlus"), Sprite("ToiletMinus") };
             icon.SatietyIcons = new[] { Sprite("SatietyPlus"), Sprite("SatietyMinus") };
             icon.HygieneIcons = new[] { Sprite("HygienePlus"), Sprite("HygieneMinus") };
             icon.FunIcons = new[] { Sprite("FunPlus"), Sprite("FunMinus") };
-            root.AddComponent<Animator>();
-            root.AddComponent<IconDisabler>();
+            sprite.AddComponent<Animator>();
+            sprite.AddComponent<IconDisabler>();
             return root;
         }
 
@@ -316,11 +318,13 @@ namespace Host
         {
             var root = UnityHost.CreatePrefab("Shit");
             Renderer(root, "Shit");
-            root.AddComponent<Rigidbody2D>();
             root.AddComponent<CircleCollider2D>();
             root.AddComponent<SoundSource>().SoundClip = Clip("ShitHit", 0.5f);
             root.AddComponent<Shit>();
             root.AddComponent<ToyDescription>();
+            // Thrown like an item (DraggableItem brings its Rigidbody2D) and flushed in a toilet.
+            var washing = root.AddComponent<WashingInToilet>();
+            root.AddComponent<DraggableItem>().OnDragEndEvent.AddListener(washing.TryToWash);
             return root;
         }
 
@@ -366,8 +370,9 @@ namespace Host
 
         /// <summary>
         /// A portrait: the toggle and PonyPortrait one level below the root, a face per mood (in
-        /// Mood order), the sleep and death faces, the images coloured like the pony and the
-        /// location icon.
+        /// Mood order), the sleep and death faces, the images coloured like the pony, the
+        /// location icon, the talk button (PonyPortrait.OpenDialog) and the edit button
+        /// (PonyPortrait.OpenAppearanceEditor).
         /// </summary>
         static GameObject BuildPortrait()
         {
@@ -394,6 +399,8 @@ namespace Host
             portrait.LocationIcon = UI("LocationIcon", go, 40, 40);
             Image(portrait.LocationIcon);
             portrait.LocationIcon.SetActive(false);
+            Button("TalkButton", go, "Talk", 0, -60).onClick.AddListener(portrait.OpenDialog);
+            Button("AppearanceEditButton", go, "Edit", 0, -120).onClick.AddListener(portrait.OpenAppearanceEditor);
             return root;
         }
 

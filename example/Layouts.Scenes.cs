@@ -45,8 +45,8 @@ namespace Host
             var saveManager = new GameObject("DataSaveManager");
             var bundle = saveManager.AddComponent<PPNDataLoaderBundle>();
             bundle.PPNGameSettingsDataLoader = new PPNGameSettingsDataLoader { SceneNames = new List<string> { MainMenuScene } };
-            bundle.PPNGameDataLoader = new PPNGameDataLoader { SceneNames = new List<string> { HomeSceneName } };
-            bundle.StableDataLoader = new StableDataLoader { SceneNames = new List<string> { HomeSceneName } };
+            bundle.PPNGameDataLoader = new PPNGameDataLoader { SceneNames = new List<string> { HomeSceneName, YardScene } };
+            bundle.StableDataLoader = new StableDataLoader { SceneNames = new List<string> { HomeSceneName, YardScene } };
             saveManager.AddComponent<DataSaveManager>().DataLoaderBundle = bundle;
 
             var audio = new GameObject("AudioManager");
@@ -73,6 +73,7 @@ namespace Host
             var play = Button("PlayButton", canvas, "Play", 0, -200);
             play.gameObject.AddComponent<MainMenuPlayButton>();
             play.gameObject.AddComponent<LocationChangeProxy>();
+            MainMenuOptions(canvas);
         }
 
         /// <summary>
@@ -84,22 +85,7 @@ namespace Host
         /// </summary>
         public static void HomeScene()
         {
-            var poniesManagerObject = new GameObject("PoniesManager");
-            poniesManagerObject.AddComponent<ObjectSceneLimiter>().SceneNames = new[] { HomeSceneName };
-            var poniesManager = poniesManagerObject.AddComponent<PoniesManager>();
-            poniesManager.PonyPrefab = PonyPrefab;
-            poniesManager.Egg = EggPrefab;
-
-            AppearanceManagerObject();
-
-            var masterOfCoin = new GameObject("MasterOfCoin").AddComponent<MasterOfCoin>();
-            masterOfCoin.Prefab = CoinPrefab.gameObject;
-            masterOfCoin.Size = 10;
-            masterOfCoin.Value = new Property { StartValue = 0, MaxValue = 1000000 };
-
-            new GameObject("Inventory").AddComponent<Inventory>();
-            new GameObject("PlayItemsManager").AddComponent<PlayItemsManager>().SceneNames = new[] { HomeSceneName };
-            new GameObject("FurnitureManager").AddComponent<FurnitureManager>().SceneNames = new[] { HomeSceneName };
+            PersistentManagers();
 
             new GameObject("GameStateManager").AddComponent<GameStateManager>();
             new GameObject("SelectedManager").AddComponent<SelectedManager>();
@@ -194,6 +180,32 @@ namespace Host
 
         #region Scene parts
 
+        /// <summary>
+        /// The persistent managers of the locations (HomeScene and Yard: each scene holds them, and
+        /// the copies of a later scene destroy themselves): PoniesManager with the Pony prefab and
+        /// the Egg, AppearanceManager, MasterOfCoin with its coin, Inventory, PlayItemsManager,
+        /// FurnitureManager.
+        /// </summary>
+        static void PersistentManagers()
+        {
+            var poniesManagerObject = new GameObject("PoniesManager");
+            poniesManagerObject.AddComponent<ObjectSceneLimiter>().SceneNames = new[] { HomeSceneName, YardScene };
+            var poniesManager = poniesManagerObject.AddComponent<PoniesManager>();
+            poniesManager.PonyPrefab = PonyPrefab;
+            poniesManager.Egg = EggPrefab;
+
+            AppearanceManagerObject();
+
+            var masterOfCoin = new GameObject("MasterOfCoin").AddComponent<MasterOfCoin>();
+            masterOfCoin.Prefab = CoinPrefab.gameObject;
+            masterOfCoin.Size = 10;
+            masterOfCoin.Value = new Property { StartValue = 0, MaxValue = 1000000 };
+
+            new GameObject("Inventory").AddComponent<Inventory>();
+            new GameObject("PlayItemsManager").AddComponent<PlayItemsManager>().SceneNames = new[] { HomeSceneName, YardScene };
+            new GameObject("FurnitureManager").AddComponent<FurnitureManager>().SceneNames = new[] { HomeSceneName, YardScene };
+        }
+
         static GameObject MainCamera(float x)
         {
             var camera = new GameObject("Main Camera");
@@ -208,8 +220,8 @@ namespace Host
         /// </summary>
         static void Floor()
         {
-            var floor = new GameObject("Floor");
-            floor.transform.position = new Vector3(0, -5f, 2.67f);
+            // In its room: a splash (vomit, water drop) reads the name of the parent of what it hits.
+            var floor = Obj("Floor", new GameObject("Room"), 0, -5f, 2.67f);
             floor.AddComponent<BoxCollider2D>().size = new Vector2(60f, 1f);
             Obj("WallLeft", floor, -30f, 5f).AddComponent<BoxCollider2D>().size = new Vector2(1f, 12f);
             Obj("WallRight", floor, 30f, 5f).AddComponent<BoxCollider2D>().size = new Vector2(1f, 12f);
@@ -225,7 +237,7 @@ namespace Host
         static void AppearanceManagerObject()
         {
             var appearance = new GameObject("AppearanceManager").AddComponent<AppearanceManager>();
-            appearance.SceneNames = new[] { HomeSceneName, PonyCreationScene };
+            appearance.SceneNames = new[] { HomeSceneName, YardScene, PonyCreationScene };
             appearance.Hairstyles = new List<Hairstyle>();
             appearance.Glasses = new List<Glasses>();
             appearance.CutieMarks = new List<CutieMark>();
@@ -312,7 +324,8 @@ namespace Host
             creator.YesButton = Button("YesButton", window, "Yes", -100, -100);
             creator.YesButton.gameObject.AddComponent<TextFontSwitcher>();
             Button("NoButton", window, "No", 100, -100).onClick.AddListener(lerper.Decrease);
-            Button("NewPonyButton", canvas, "+", -800, 480).onClick.AddListener(lerper.Increase);
+            // The button is the creator's child: at the pony limit GamePonyCreator hides both.
+            Button("NewPonyButton", go, "+", -800, 480).onClick.AddListener(lerper.Increase);
         }
 
         /// <summary>

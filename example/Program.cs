@@ -27,9 +27,9 @@ namespace Host
         public const float FrameTime = 0.1f;
 
         /// <summary>
-        /// The address NetworkDateTime asks for the date (from --time-server).
+        /// The time server NetworkDateTime asks: this machine unless --time-server says otherwise.
         /// </summary>
-        public static string TimeServer;
+        public static string TimeServer = "http://127.0.0.1:8000/";
 
         public static int Main(string[] args)
         {
@@ -53,6 +53,7 @@ namespace Host
                         return 2;
                 }
             }
+            Assets.Scripts.DailyGift.NetworkDateTime.Address = TimeServer;
             UnityHost.PersistentDataPath = Path.GetFullPath(data);
             Directory.CreateDirectory(UnityHost.PersistentDataPath);
             System.Console.WriteLine("Data folder: " + UnityHost.PersistentDataPath);

@@ -1,4 +1,7 @@
 using Assets.Plugins.RichUnity.Save;
+using Assets.Scripts.Dragging;
+using Assets.Scripts.Pony.ObjectActions;
+using Assets.Scripts.Selectables;
 using Assets.Scripts.Save.Data;
 using Host;
 using Ponies;
@@ -16,6 +19,11 @@ namespace Tests
         {
             Layouts.RegisterAll();
         }
+
+        /// <summary>
+        /// The screen's centre, where the camera looks (world 0, 0).
+        /// </summary>
+        protected static readonly Vector3 Centre = new Vector3(960, 540, 0);
 
         protected static PPNGameData GameData
         {
@@ -49,6 +57,53 @@ namespace Tests
             }, 10f);
             Program.Run(0.2f);
             return Object.FindObjectOfType<Pony>();
+        }
+
+        /// <summary>
+        /// The held item (or pony) is released; two frames pass.
+        /// </summary>
+        protected static void Release()
+        {
+            UnityHost.SetMouseButton(0, false);
+            UnityHost.Step(0.02f, 2);
+        }
+
+        /// <summary>
+        /// Presses on the pony's head and holds it (a drag begins; the furniture's interactors
+        /// wake).
+        /// </summary>
+        protected static void Grab(Pony pony)
+        {
+            UnityHost.MousePosition = Centre;
+            UnityHost.SetMouseButton(0, true);
+            UnityHost.MouseDown(pony.body.GetComponentInChildren<DraggablePony>().gameObject);
+            UnityHost.Step(0.02f, 2);
+        }
+
+        /// <summary>
+        /// The held pony is over the furniture of that seat, at its x: the piece's trigger stays.
+        /// </summary>
+        protected static SelectablePonyInteractor Over(Pony pony, ObjectAction seat)
+        {
+            var interactor = seat.transform.parent.GetComponent<SelectablePonyInteractor>();
+            pony.Position = new Vector3(seat.transform.position.x, pony.Position.y, pony.Position.z);
+            UnityHost.Trigger(interactor.GetComponent<Collider2D>(), pony.body.GetComponent<Collider2D>(), "Stay");
+            return interactor;
+        }
+
+        /// <summary>
+        /// Grabs the pony, holds it over the seat's furniture and drops it there.
+        /// </summary>
+        protected static void SitOn(Pony pony, ObjectAction seat)
+        {
+            Grab(pony);
+            if (pony.SittingPlace != null)
+            {
+                var old = Over(pony, pony.SittingPlace);
+                UnityHost.Trigger(old.GetComponent<Collider2D>(), pony.body.GetComponent<Collider2D>(), "Exit");
+            }
+            Over(pony, seat);
+            Release();
         }
 
         /// <summary>

@@ -200,8 +200,10 @@ namespace Ponies
             {
                 if (body.gameObject.activeInHierarchy)
                 {
-                    notificationsOfNeeds.UpdateNeeds();
+                    // Both speak into the one bubble: the fun line first, so a low need's
+                    // phrase is the one left to be seen.
                     randomPhrases.SpawnRandomPhrase();
+                    notificationsOfNeeds.UpdateNeeds();
                     // After each tick the next one is rerolled to somewhere between 10 and 40
                     // seconds.
                     eventTimersBundle["NotificationsOfNeeds"].TimeLimit = Random.Range(10f, 40f);

@@ -179,6 +179,11 @@ namespace UnityEngine
 
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
+            // The object itself is searched even when inactive (its children are then inactive too).
+            if (!includeInactive && !activeInHierarchy)
+            {
+                return GetComponent(type);
+            }
             List<Component> found = new List<Component>();
             Engine.CollectInChildren(transformComponent, type, includeInactive, found, true);
             return found.Count > 0 ? found[0] : null;

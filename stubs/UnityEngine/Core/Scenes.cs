@@ -57,12 +57,23 @@ namespace UnityEngine
                 throw new ArgumentException("Scene '" + name + "' is not registered (UnityHost.RegisterScene).");
             }
             SceneData old = ActiveScene;
-            foreach (GameObject go in objects.ToArray())
+            // As Unity unloads a scene: every object of it is disabled (OnDisable) before any is
+            // destroyed (OnDestroy), so OnDisable may still reach the scene's other objects.
+            List<GameObject> roots = objects.FindAll(go => !go.isDestroyed && go.transformComponent.parentTransform == null && go.ownScene == old);
+            foreach (GameObject go in roots)
             {
-                if (!go.isDestroyed && go.transformComponent.parentTransform == null && go.ownScene == old)
+                foreach (Component c in SubtreeComponents(go))
                 {
-                    DestroyNow(go);
+                    if (c.enabledState && !c.isDestroyed)
+                    {
+                        c.enabledState = false;
+                        CallMessage(c, "OnDisable");
+                    }
                 }
+            }
+            foreach (GameObject go in roots)
+            {
+                DestroyNow(go);
             }
             ActiveScene = new SceneData(name, index, true);
             loadingScene = true;

@@ -28,6 +28,14 @@ namespace Assets.Scripts.Cameras
             smoothMover = GetComponent<SmoothMover>();
         }
 
+        /// <summary>
+        /// Starts from the position nearest where the camera stands (a scene may restore it).
+        /// </summary>
+        public void Start()
+        {
+            FindCurrentPositionIndex();
+        }
+
         public void Update()
         {
             if (Input.GetMouseButtonDown(0))

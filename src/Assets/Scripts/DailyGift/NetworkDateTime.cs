@@ -9,9 +9,15 @@ namespace Assets.Scripts.DailyGift
     /// </summary>
     public static class NetworkDateTime
     {
+        /// <summary>
+        /// The address asked for the date (a setting: the host's --time-server, a local server in
+        /// tests).
+        /// </summary>
+        public static string Address = "http://www.microsoft.com";
+
         public static DateTime GetNistDateTime()
         {
-            var response = WebRequest.Create("http://www.microsoft.com");
+            var response = WebRequest.Create(Address);
             var webResponse = response.GetResponse();
             var dat = webResponse.Headers["date"];
             // RFC 1123 header format; throws if the header is missing or differs.

@@ -10,14 +10,14 @@ namespace Assets.Scripts.UI
 		{
 			// Any current selection is dropped before the window opens; the type is set before
 			// OpenAsStore so the index reset takes effect before the UI draws.
-			SelectedManager.Instance.Selected.UnselectIgnoringAllowance();
+			SelectedManager.Instance.ClearSelected(true);
 			PlayItemsWindow.Instance.SetFoodType();
 			PlayItemsWindow.Instance.OpenAsStore();
 		}
 
 		public void OpenToyStore()
 		{
-			SelectedManager.Instance.Selected.UnselectIgnoringAllowance();
+			SelectedManager.Instance.ClearSelected(true);
 			PlayItemsWindow.Instance.SetToyType();
 			PlayItemsWindow.Instance.OpenAsStore();
 		}
