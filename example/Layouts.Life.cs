@@ -60,20 +60,23 @@ namespace Host
     /// What the engine's Animator does at the end of a clip, which the stand-in does not play: put
     /// beside the Animator, once that has been enabled (on an active object) for the clip's length, it delivers
     /// the clip's end event by name (UnityHost.AnimationEvent); a new play starts when the object
-    /// is enabled again or the Animator is turned on again.
+    /// is enabled again or the Animator is turned on again. A looped clip sends it at the end of
+    /// each turn.
     /// </summary>
     public class ClipEndEvent : MonoBehaviour
     {
         public float Length = 1f;
         public string Method;
+        public bool Looped;
         Animator animator;
         float playing;
 
-        public static void Add(GameObject go, float length, string method)
+        public static ClipEndEvent Add(GameObject go, float length, string method)
         {
             var clip = go.AddComponent<ClipEndEvent>();
             clip.Length = length;
             clip.Method = method;
+            return clip;
         }
 
         void Awake()
@@ -100,7 +103,7 @@ namespace Host
             playing += Time.deltaTime;
             if (playing >= Length)
             {
-                playing = -1;
+                playing = Looped ? playing - Length : -1;
                 UnityHost.AnimationEvent(gameObject, Method);
             }
         }

@@ -60,8 +60,6 @@ namespace Host
 
             Tutorial(canvas);
 
-            var dialog = canvas.transform.Find("PonyDialogWindow").GetComponent<PonyDialogWindowUI>();
-            Button("CloseDialogButton", dialog.Lerper.ShownObject, "X", 200, 200).onClick.AddListener(dialog.EndDialog);
         }
 
         /// <summary>
@@ -103,17 +101,9 @@ namespace Host
             };
             Door("HomeDoor", -12f, HomeSceneName, false);
 
-            var camera = MainCamera(0);
-            var mover = camera.AddComponent<SmoothMover>();
-            mover.enabled = false;
-            var panning = camera.AddComponent<SmoothPanningCamera>();
-            panning.enabled = false;
+            var panning = PanningCamera();
             panning.MouseInputEnabled = false;
-            panning.LowerBorder = new Vector2(-10f, 0);
-            panning.UpperBorder = new Vector2(10f, 0);
-            camera.AddComponent<CameraZoomer>();
-            camera.AddComponent<CameraScenePosition>();
-            var swipe = camera.AddComponent<SwipeCamera>();
+            var swipe = panning.gameObject.AddComponent<SwipeCamera>();
             swipe.HorizontalSpeed = 1000f;
             swipe.VerticalLimitPercent = 0.1f;
             swipe.Positions = new[] { new Vector3(-10f, 0, -10f), new Vector3(0, 0, -10f), new Vector3(10f, 0, -10f) };
@@ -124,26 +114,7 @@ namespace Host
             LocationChangeUIObject(canvas);
             AppearanceEditor(canvas);
 
-            var phrases = UI("PonyPhrases", canvas);
-            UI("Phrases", phrases);
-            phrases.AddComponent<PonyPhrasesUISpawner>().phrasePrefab = PhrasePrefab;
-
-            var dialogObject = UI("PonyDialogWindow", canvas);
-            var dialog = dialogObject.AddComponent<PonyDialogWindowUI>();
-            dialog.Lerper = ShownByLerper(dialogObject, "Window");
-            dialog.PhraseButtonPrefab = PhraseButtonPrefab;
-            dialog.PhraseButtonsTransform = UI("PhraseButtons", dialog.Lerper.ShownObject).GetComponent<RectTransform>();
-            dialog.PhraseButtonsOffsetY = 60f;
-            Button("CloseDialogButton", dialog.Lerper.ShownObject, "X", 200, 200).onClick.AddListener(dialog.EndDialog);
-
-            var hudObject = UI("PoniesHud", canvas, 0, 480);
-            var hud = hudObject.AddComponent<PoniesHud>();
-            hud.PonyPortraitPrefab = PortraitPrefab;
-            var portraits = UI("Portraits", hudObject);
-            portraits.AddComponent<ToggleGroup>();
-            hud.PonyPortrainsTransform = portraits.transform;
-            hud.PortraitsOffsetX = 120f;
-            hud.PonyHud = PonyHudObject(hudObject);
+            PonyUI(canvas);
         }
 
         /// <summary>

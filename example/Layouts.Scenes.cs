@@ -98,16 +98,7 @@ namespace Host
                 Obj("SpawnPoint_1", spawningPlace.gameObject, 2f, -3.5f, 2.67f).transform,
             };
 
-            // The saved position is applied first; CameraScenePosition then enables the movers.
-            var camera = MainCamera(0);
-            var mover = camera.AddComponent<SmoothMover>();
-            mover.enabled = false;
-            var panning = camera.AddComponent<SmoothPanningCamera>();
-            panning.enabled = false;
-            panning.LowerBorder = new Vector2(-10f, 0);
-            panning.UpperBorder = new Vector2(10f, 0);
-            camera.AddComponent<CameraZoomer>();
-            camera.AddComponent<CameraScenePosition>();
+            PanningCamera();
 
             GrabPointerObject();
 
@@ -115,26 +106,7 @@ namespace Host
             var canvas = UI("Canvas", (GameObject)null);
             CoinDisplayObject(canvas);
 
-            var phrases = UI("PonyPhrases", canvas);
-            UI("Phrases", phrases);
-            phrases.AddComponent<PonyPhrasesUISpawner>().phrasePrefab = PhrasePrefab;
-
-            var dialogObject = UI("PonyDialogWindow", canvas);
-            var dialog = dialogObject.AddComponent<PonyDialogWindowUI>();
-            dialog.Lerper = ShownByLerper(dialogObject, "Window");
-            dialog.PhraseButtonPrefab = PhraseButtonPrefab;
-            dialog.PhraseButtonsTransform = UI("PhraseButtons", dialog.Lerper.ShownObject).GetComponent<RectTransform>();
-            dialog.PhraseButtonsOffsetY = 60f;
-
-            var hudObject = UI("PoniesHud", canvas, 0, 480);
-            var hud = hudObject.AddComponent<PoniesHud>();
-            hud.PonyPortraitPrefab = PortraitPrefab;
-            var portraits = UI("Portraits", hudObject);
-            portraits.AddComponent<ToggleGroup>();
-            hud.PonyPortrainsTransform = portraits.transform;
-            hud.PortraitsOffsetX = 120f;
-            hud.PonyHud = PonyHudObject(hudObject);
-
+            PonyUI(canvas);
             PonyCreatorDialog(canvas);
             HomeSceneLife(canvas);
             HomeSceneItems(canvas);
@@ -181,6 +153,34 @@ namespace Host
         #region Scene parts
 
         /// <summary>
+        /// What a scene with ponies shows of them: the speech bubbles, the talk window (with its
+        /// close button) and the portraits with the needs panel.
+        /// </summary>
+        static void PonyUI(GameObject canvas)
+        {
+            var phrases = UI("PonyPhrases", canvas);
+            UI("Phrases", phrases);
+            phrases.AddComponent<PonyPhrasesUISpawner>().phrasePrefab = PhrasePrefab;
+
+            var dialogObject = UI("PonyDialogWindow", canvas);
+            var dialog = dialogObject.AddComponent<PonyDialogWindowUI>();
+            dialog.Lerper = ShownByLerper(dialogObject, "Window");
+            dialog.PhraseButtonPrefab = PhraseButtonPrefab;
+            dialog.PhraseButtonsTransform = UI("PhraseButtons", dialog.Lerper.ShownObject).GetComponent<RectTransform>();
+            dialog.PhraseButtonsOffsetY = 60f;
+            Button("CloseDialogButton", dialog.Lerper.ShownObject, "X", 200, 200).onClick.AddListener(dialog.EndDialog);
+
+            var hudObject = UI("PoniesHud", canvas, 0, 480);
+            var hud = hudObject.AddComponent<PoniesHud>();
+            hud.PonyPortraitPrefab = PortraitPrefab;
+            var portraits = UI("Portraits", hudObject);
+            portraits.AddComponent<ToggleGroup>();
+            hud.PonyPortrainsTransform = portraits.transform;
+            hud.PortraitsOffsetX = 120f;
+            hud.PonyHud = PonyHudObject(hudObject);
+        }
+
+        /// <summary>
         /// The persistent managers of the locations (HomeScene and Yard: each scene holds them, and
         /// the copies of a later scene destroy themselves): PoniesManager with the Pony prefab and
         /// the Egg, AppearanceManager, MasterOfCoin with its coin, Inventory, PlayItemsManager,
@@ -204,6 +204,23 @@ namespace Host
             new GameObject("Inventory").AddComponent<Inventory>();
             new GameObject("PlayItemsManager").AddComponent<PlayItemsManager>().SceneNames = new[] { HomeSceneName, YardScene };
             new GameObject("FurnitureManager").AddComponent<FurnitureManager>().SceneNames = new[] { HomeSceneName, YardScene };
+        }
+
+        /// <summary>
+        /// A location's main camera: panning within its borders, zoom and the saved position
+        /// (applied first; CameraScenePosition then enables the movers).
+        /// </summary>
+        static SmoothPanningCamera PanningCamera()
+        {
+            var camera = MainCamera(0);
+            camera.AddComponent<SmoothMover>().enabled = false;
+            var panning = camera.AddComponent<SmoothPanningCamera>();
+            panning.enabled = false;
+            panning.LowerBorder = new Vector2(-10f, 0);
+            panning.UpperBorder = new Vector2(10f, 0);
+            camera.AddComponent<CameraZoomer>();
+            camera.AddComponent<CameraScenePosition>();
+            return panning;
         }
 
         static GameObject MainCamera(float x)

@@ -45,9 +45,7 @@ namespace Host
             UnityHost.RegisterScene(MineWorkScene, MineWork);
             UnityHost.Deferred(() =>
             {
-                var spin = CoinPrefab.gameObject.AddComponent<LoopEndEvent>();
-                spin.Length = CoinSpinTime;
-                spin.Method = "OnRotationHappened";
+                ClipEndEvent.Add(CoinPrefab.gameObject, CoinSpinTime, "OnRotationHappened").Looped = true;
             });
         }
 
@@ -208,44 +206,6 @@ namespace Host
             pick.PickUIPrice = Label(UI("PickPrice", pick.PickUI, 0, -80), "");
             pick.PickUIPriceFontSwitcher = pick.PickUIPrice.gameObject.AddComponent<TextFontSwitcher>();
             pick.PickUIUpgradeButton = Button("UpgradePickButton", pick.PickUI, "Buy", 0, -150);
-        }
-    }
-
-    /// <summary>
-    /// What the engine's Animator does with a looping clip, which the stand-in does not play: while
-    /// the Animator is on (on an active object), it delivers the clip's event by name at the end of
-    /// each turn (UnityHost.AnimationEvent).
-    /// </summary>
-    public class LoopEndEvent : MonoBehaviour
-    {
-        public float Length = 1f;
-        public string Method;
-        Animator animator;
-        float playing;
-
-        void Awake()
-        {
-            animator = GetComponent<Animator>();
-        }
-
-        void OnEnable()
-        {
-            playing = 0;
-        }
-
-        void Update()
-        {
-            if (!animator.enabled)
-            {
-                playing = 0;
-                return;
-            }
-            playing += Time.deltaTime;
-            if (playing >= Length)
-            {
-                playing -= Length;
-                UnityHost.AnimationEvent(gameObject, Method);
-            }
         }
     }
 }
