@@ -1,3 +1,4 @@
+// Stand-in for the SmartLocalization plug-in (not the plug-in's code): LanguageManager, reading the game's language files.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

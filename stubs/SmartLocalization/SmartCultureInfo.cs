@@ -1,3 +1,4 @@
+// Stand-in for the SmartLocalization plug-in (not the plug-in's code): SmartCultureInfo, one language.
 namespace SmartLocalization
 {
     /// <summary>
