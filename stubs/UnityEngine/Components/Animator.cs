@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (not Unity's code): Animator, which holds its parameters and the state last played; nothing animates.
+// Stand-in for the Unity engine (not Unity's code): Animator, which holds the state last played; nothing animates.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,16 +8,12 @@ namespace UnityEngine
     {
         internal string stateName;
 
-        /// <summary>Where in the state's clip it is (0 start, 1 end).</summary>
-        public float normalizedTime { get; internal set; }
-
         public bool IsName(string name) => stateName == name;
     }
 
-    /// <summary>Holds parameters (SetTrigger/SetBool/SetFloat/SetInteger), speed, and the state Play last asked for.</summary>
+    /// <summary>Holds speed and the state Play last asked for.</summary>
     public class Animator : Behaviour
     {
-        private readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         private readonly Dictionary<int, AnimatorStateInfo> states = new Dictionary<int, AnimatorStateInfo>();
 
         public float speed { get; set; } = 1f;
@@ -28,7 +24,6 @@ namespace UnityEngine
             states[index] = new AnimatorStateInfo
             {
                 stateName = stateName,
-                normalizedTime = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime,
             };
         }
 
@@ -36,15 +31,5 @@ namespace UnityEngine
         {
             return states.TryGetValue(layerIndex, out AnimatorStateInfo info) ? info : default;
         }
-
-        public void SetTrigger(string name) => parameters[name] = true;
-        public void ResetTrigger(string name) => parameters[name] = false;
-        public void SetBool(string name, bool value) => parameters[name] = value;
-        public void SetFloat(string name, float value) => parameters[name] = value;
-        public void SetInteger(string name, int value) => parameters[name] = value;
-
-        public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
-        public float GetFloat(string name) => parameters.TryGetValue(name, out object v) && v is float f ? f : 0f;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out object v) && v is int i ? i : 0;
     }
 }

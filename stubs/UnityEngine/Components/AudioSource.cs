@@ -15,7 +15,6 @@ namespace UnityEngine
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
         public bool mute { get; set; }
-        public bool playOnAwake { get; set; } = true;
 
         public bool isPlaying
         {
@@ -40,14 +39,5 @@ namespace UnityEngine
         }
 
         public void Stop() => playing = false;
-
-        /// <summary>Plays a clip over whatever plays (no sound here).</summary>
-        public void PlayOneShot(AudioClip clip)
-        {
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
-        {
-        }
     }
 }

@@ -55,15 +55,8 @@ namespace UnityEngine
         public float mass { get; set; } = 1f;
         public float gravityScale { get; set; } = 1f;
         public float drag { get; set; }
-        public float angularDrag { get; set; } = 0.05f;
         public RigidbodyConstraints2D constraints { get; set; }
         public RigidbodyInterpolation2D interpolation { get; set; }
-
-        public bool freezeRotation
-        {
-            get => (constraints & RigidbodyConstraints2D.FreezeRotation) != 0;
-            set => constraints = value ? constraints | RigidbodyConstraints2D.FreezeRotation : constraints & ~RigidbodyConstraints2D.FreezeRotation;
-        }
 
         /// <summary>The body's position: its transform's.</summary>
         public Vector2 position
@@ -81,15 +74,6 @@ namespace UnityEngine
             float scale = mode == ForceMode2D.Impulse ? 1f / mass : Time.fixedDeltaTime / mass;
             velocity += force * scale;
         }
-
-        public void AddTorque(float torque, ForceMode2D mode = ForceMode2D.Force)
-        {
-            if (!simulated || bodyType != RigidbodyType2D.Dynamic || mass <= 0f)
-            {
-                return;
-            }
-            angularVelocity += mode == ForceMode2D.Impulse ? torque / mass : torque * Time.fixedDeltaTime / mass;
-        }
     }
 
     /// <summary>Base of the 2D colliders: isTrigger, offset, bounds.</summary>
@@ -97,9 +81,6 @@ namespace UnityEngine
     {
         public bool isTrigger { get; set; }
         public Vector2 offset { get; set; }
-
-        /// <summary>The Rigidbody2D on this object or its nearest parent that has one.</summary>
-        public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
 
         /// <summary>The collider's box in local units (before the transform).</summary>
         internal virtual Vector2 LocalSize => Vector2.zero;
@@ -176,17 +157,10 @@ namespace UnityEngine
         public Vector2 point { get; internal set; }
         public Vector2 normal { get; internal set; }
         public Vector2 relativeVelocity { get; internal set; }
-        public float separation { get; internal set; }
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
-        public Rigidbody2D rigidbody { get; internal set; }
-        public Rigidbody2D otherRigidbody { get; internal set; }
     }
 
-    /// <summary>
-    /// A 2D collision as the receiving object sees it: <see cref="otherCollider"/> is its own
-    /// collider, <see cref="collider"/> the one it hit.
-    /// </summary>
+    /// <summary>A 2D collision as the receiving object sees it: <see cref="collider"/> is the one it hit.</summary>
     public class Collision2D
     {
         public Collision2D()
@@ -200,7 +174,6 @@ namespace UnityEngine
         /// </summary>
         internal Collision2D(Collider2D own, Collider2D hit, Vector2 relativeVelocity)
         {
-            otherCollider = own;
             collider = hit;
             this.relativeVelocity = relativeVelocity;
             Vector2 point = (own.transform.position + hit.transform.position) / 2f;
@@ -212,9 +185,6 @@ namespace UnityEngine
                     normal = relativeVelocity.normalized,
                     relativeVelocity = relativeVelocity,
                     collider = hit,
-                    otherCollider = own,
-                    rigidbody = hit.attachedRigidbody,
-                    otherRigidbody = own.attachedRigidbody,
                 },
             };
         }
@@ -222,19 +192,11 @@ namespace UnityEngine
         /// <summary>The collider that was hit.</summary>
         public Collider2D collider { get; internal set; }
 
-        /// <summary>The receiving object's own collider.</summary>
-        public Collider2D otherCollider { get; internal set; }
-
-        public Rigidbody2D rigidbody => collider == null ? null : collider.attachedRigidbody;
-        public Rigidbody2D otherRigidbody => otherCollider == null ? null : otherCollider.attachedRigidbody;
         public GameObject gameObject => collider == null ? null : collider.gameObject;
         public Transform transform => collider == null ? null : collider.transform;
         public Vector2 relativeVelocity { get; internal set; }
         public ContactPoint2D[] contacts { get; internal set; }
-        public int contactCount => contacts.Length;
         public bool enabled { get; internal set; } = true;
-
-        public ContactPoint2D GetContact(int index) => contacts[index];
     }
 
     /// <summary>Limits of a hinge, in degrees.</summary>
@@ -250,25 +212,18 @@ namespace UnityEngine
     public struct JointMotor2D
     {
         public float motorSpeed { get; set; }
-        public float maxMotorTorque { get; set; }
     }
 
     /// <summary>Base of the 2D joints.</summary>
     public class Joint2D : Behaviour
     {
         public Rigidbody2D connectedBody { get; set; }
-        public bool enableCollision { get; set; }
-        public float breakForce { get; set; } = float.PositiveInfinity;
-        public float breakTorque { get; set; } = float.PositiveInfinity;
-        public Rigidbody2D attachedRigidbody => GetComponent<Rigidbody2D>();
     }
 
     /// <summary>A joint fixed at an anchor point on each body.</summary>
     public class AnchoredJoint2D : Joint2D
     {
-        public Vector2 anchor { get; set; }
         public Vector2 connectedAnchor { get; set; }
-        public bool autoConfigureConnectedAnchor { get; set; } = true;
     }
 
     public class HingeJoint2D : AnchoredJoint2D
@@ -277,8 +232,6 @@ namespace UnityEngine
         public bool useLimits { get; set; }
         public JointMotor2D motor { get; set; }
         public JointAngleLimits2D limits { get; set; }
-        public float jointAngle { get; set; }
-        public float jointSpeed { get; set; }
     }
 
     public class SpringJoint2D : AnchoredJoint2D
@@ -292,10 +245,7 @@ namespace UnityEngine
     /// <summary>Pulls its body toward a world target point.</summary>
     public class TargetJoint2D : Joint2D
     {
-        public Vector2 anchor { get; set; }
         public Vector2 target { get; set; }
-        public bool autoConfigureTarget { get; set; } = true;
-        public float maxForce { get; set; } = 1000f;
         public float dampingRatio { get; set; } = 1f;
         public float frequency { get; set; } = 5f;
     }

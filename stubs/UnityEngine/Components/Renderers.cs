@@ -10,10 +10,6 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
 
         public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
-        public int sortingLayerID { get; set; }
-
-        public bool isVisible => enabled && gameObject != null && gameObject.activeInHierarchy;
 
         /// <summary>World box: the local box moved by the transform's position and scaled by its lossy scale (rotation ignored).</summary>
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);

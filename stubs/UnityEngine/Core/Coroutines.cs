@@ -39,86 +39,6 @@ namespace UnityEngine
     {
     }
 
-    /// <summary>A yield instruction that waits while keepWaiting is true.</summary>
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-
-        public object Current
-        {
-            get { return null; }
-        }
-
-        public bool MoveNext()
-        {
-            return keepWaiting;
-        }
-
-        public virtual void Reset()
-        {
-        }
-    }
-
-    /// <summary>Waits the given seconds of unscaled time.</summary>
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        float until = -1f;
-
-        public WaitForSecondsRealtime(float time)
-        {
-            waitTime = time;
-        }
-
-        public float waitTime { get; set; }
-
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (until < 0f)
-                {
-                    until = Time.unscaledTime + waitTime;
-                }
-                bool wait = Time.unscaledTime < until;
-                if (!wait)
-                {
-                    until = -1f;
-                }
-                return wait;
-            }
-        }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-
-        public WaitUntil(Func<bool> predicate)
-        {
-            this.predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return !predicate(); }
-        }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            this.predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return predicate(); }
-        }
-    }
-
     internal static partial class Engine
     {
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
@@ -227,17 +147,6 @@ namespace UnityEngine
                 }
             }
             coroutines.RemoveAll(c => c.done);
-        }
-
-        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine, Coroutine coroutine)
-        {
-            foreach (Coroutine co in coroutines)
-            {
-                if (co.owner == owner && ((routine != null && co.routine == routine) || (coroutine != null && co == coroutine)))
-                {
-                    co.done = true;
-                }
-            }
         }
 
         internal static void StopAllCoroutines(MonoBehaviour owner)

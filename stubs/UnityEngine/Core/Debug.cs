@@ -10,11 +10,6 @@ namespace UnityEngine
             Console.WriteLine(message);
         }
 
-        public static void LogFormat(string format, params object[] args)
-        {
-            Console.WriteLine(format, args);
-        }
-
         public static void LogWarning(object message)
         {
             Console.WriteLine("Warning: " + message);

@@ -11,15 +11,11 @@ namespace UnityEngine
     {
         static int nextHandle = 1;
         internal readonly string name;
-        internal readonly int buildIndex;
         internal readonly int handle;
-        internal readonly bool valid;
 
-        internal SceneData(string name, int buildIndex, bool valid)
+        internal SceneData(string name)
         {
             this.name = name;
-            this.buildIndex = buildIndex;
-            this.valid = valid;
             handle = nextHandle++;
         }
     }
@@ -29,9 +25,9 @@ namespace UnityEngine
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-        internal static SceneData ActiveScene = new SceneData("", -1, false);
-        internal static readonly SceneData DontDestroyScene = new SceneData("DontDestroyOnLoad", -1, true);
-        internal static readonly SceneData AssetScene = new SceneData("", -1, false);
+        internal static SceneData ActiveScene = new SceneData("");
+        internal static readonly SceneData DontDestroyScene = new SceneData("DontDestroyOnLoad");
+        internal static readonly SceneData AssetScene = new SceneData("");
         internal static bool inFrame;
         [ThreadStatic] internal static GameObject constructingFor;
 
@@ -585,7 +581,7 @@ namespace UnityEngine
             coroutines.Clear();
             pending.Clear();
             deferDepth = 0;
-            ActiveScene = new SceneData("", -1, false);
+            ActiveScene = new SceneData("");
             ResetScenes();
         }
     }

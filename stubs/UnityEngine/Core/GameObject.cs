@@ -260,22 +260,5 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectWithTag(tag);
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in Engine.SceneObjects(false))
-            {
-                if (go.tagValue == tag)
-                {
-                    return go;
-                }
-            }
-            return null;
-        }
     }
 }

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     /// <summary>
     /// Key/value settings kept in the file playerprefs.txt of Application.persistentDataPath: loaded on first use,
-    /// written on every Set/Delete and on Save. A line per key: "type&lt;TAB&gt;key&lt;TAB&gt;value" (i, f or s; \\, \t, \n escaped).
+    /// written on every Set and on Save. A line per key: "type&lt;TAB&gt;key&lt;TAB&gt;value" (i or s; \\, \t, \n escaped).
     /// </summary>
     public static class PlayerPrefs
     {
@@ -92,16 +92,6 @@ namespace UnityEngine
             return TryGet(key, 'i', out string s) ? int.Parse(s, CultureInfo.InvariantCulture) : defaultValue;
         }
 
-        public static void SetFloat(string key, float value)
-        {
-            Set(key, 'f', value.ToString("R", CultureInfo.InvariantCulture));
-        }
-
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            return TryGet(key, 'f', out string s) ? float.Parse(s, CultureInfo.InvariantCulture) : defaultValue;
-        }
-
         public static void SetString(string key, string value)
         {
             Set(key, 's', value ?? "");
@@ -115,20 +105,6 @@ namespace UnityEngine
         public static bool HasKey(string key)
         {
             return Values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            if (Values.Remove(key))
-            {
-                Save();
-            }
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
         }
 
         /// <summary>Writes every key to the file.</summary>

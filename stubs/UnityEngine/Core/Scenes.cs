@@ -75,7 +75,7 @@ namespace UnityEngine
             {
                 DestroyNow(go);
             }
-            ActiveScene = new SceneData(name, index, true);
+            ActiveScene = new SceneData(name);
             loadingScene = true;
             try
             {
@@ -129,19 +129,9 @@ namespace UnityEngine.SceneManagement
             get { return data == null ? null : data.name; }
         }
 
-        public int buildIndex
-        {
-            get { return data == null ? -1 : data.buildIndex; }
-        }
-
         internal int handle
         {
             get { return data == null ? 0 : data.handle; }
-        }
-
-        public bool IsValid()
-        {
-            return data != null && data.valid;
         }
 
         public bool Equals(Scene other)

@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     /// <summary>
     /// What the Unity editor and player do around the game's code, driven by the host (example/) and the tests.
-    /// <para>Scenes: <see cref="RegisterScene"/> a builder per scene name (its index is its buildIndex), then <see cref="LoadScene"/>.
+    /// <para>Scenes: <see cref="RegisterScene"/> a builder per scene name, then <see cref="LoadScene"/>.
     /// A builder creates the scene's objects (new GameObject, AddComponent, set fields); messages are deferred while it runs:
     /// when it returns, every component active in hierarchy gets Awake (in creation order), then OnEnable; then sceneLoaded fires.</para>
     /// <para>Prefabs: <see cref="CreatePrefab"/> makes an asset root; every GameObject parented under it is an asset too (never messaged,

@@ -36,19 +36,8 @@ namespace UnityEngine.EventSystems
         void OnPointerDown(PointerEventData eventData);
     }
 
-    /// <summary>Event data that belongs to an EventSystem.</summary>
-    public class BaseEventData
-    {
-        public BaseEventData(EventSystem eventSystem)
-        {
-            this.eventSystem = eventSystem;
-        }
-
-        public EventSystem eventSystem { get; }
-    }
-
     /// <summary>A pointer (mouse or touch) event: where it is.</summary>
-    public class PointerEventData : BaseEventData
+    public class PointerEventData
     {
         public enum InputButton
         {
@@ -58,15 +47,12 @@ namespace UnityEngine.EventSystems
         }
 
         public PointerEventData(EventSystem eventSystem)
-            : base(eventSystem)
         {
         }
 
         public Vector2 position { get; set; }
-        public Vector2 pressPosition { get; set; }
         public Vector2 delta { get; set; }
         public InputButton button { get; set; }
-        public int pointerId { get; set; } = -1;
     }
 
     /// <summary>A UI object under the pointer.</summary>
@@ -75,9 +61,6 @@ namespace UnityEngine.EventSystems
         public GameObject gameObject { get; set; }
         public float distance;
         public int index;
-        public Vector2 screenPosition;
-
-        public bool isValid => gameObject != null;
     }
 
     /// <summary>
@@ -122,22 +105,9 @@ namespace UnityEngine.EventSystems
             {
                 if (hits[i] != null)
                 {
-                    raycastResults.Add(new RaycastResult { gameObject = hits[i], index = raycastResults.Count, screenPosition = eventData.position });
+                    raycastResults.Add(new RaycastResult { gameObject = hits[i], index = raycastResults.Count });
                 }
             }
-        }
-
-        /// <summary>True if the host reports a UI object under the pointer.</summary>
-        public bool IsPointerOverGameObject()
-        {
-            foreach (GameObject hit in UnityHost.UiHits)
-            {
-                if (hit != null)
-                {
-                    return true;
-                }
-            }
-            return false;
         }
     }
 }

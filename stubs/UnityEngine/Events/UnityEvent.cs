@@ -42,12 +42,6 @@ namespace UnityEngine.Events
             m_Calls.Clear();
         }
 
-        /// <summary>The number of listeners (all count as persistent here).</summary>
-        public int GetPersistentEventCount()
-        {
-            return m_Calls.Count;
-        }
-
         /// <summary>The listeners to call now: a snapshot, without those aimed at destroyed Objects.</summary>
         internal List<Delegate> CallsToInvoke()
         {

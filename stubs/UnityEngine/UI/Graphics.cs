@@ -3,17 +3,15 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    /// <summary>Base of the UI graphics: colour and raycast target.</summary>
+    /// <summary>Base of the UI graphics: colour.</summary>
     public abstract class Graphic : UIBehaviour
     {
         public virtual Color color { get; set; } = Color.white;
-        public virtual bool raycastTarget { get; set; } = true;
         public RectTransform rectTransform => transform as RectTransform;
     }
 
     public abstract class MaskableGraphic : Graphic
     {
-        public bool maskable { get; set; } = true;
     }
 
     /// <summary>A UI label: text, font, size and style.</summary>
@@ -33,20 +31,10 @@ namespace UnityEngine.UI
         public FontStyle fontStyle { get; set; }
     }
 
-    /// <summary>A UI image: sprite and fill amount.</summary>
+    /// <summary>A UI image: sprite.</summary>
     public class Image : MaskableGraphic
     {
-        private float fillAmount_ = 1f;
-
         public Sprite sprite { get; set; }
-        public bool preserveAspect { get; set; }
-
-        /// <summary>How much of a filled image shows, clamped to 0..1.</summary>
-        public float fillAmount
-        {
-            get => fillAmount_;
-            set => fillAmount_ = Mathf.Clamp01(value);
-        }
 
         /// <summary>Sizes the RectTransform to the sprite's pixel size (reference 100 pixels per unit).</summary>
         public void SetNativeSize()

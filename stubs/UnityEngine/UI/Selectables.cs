@@ -53,7 +53,7 @@ namespace UnityEngine.UI
         }
     }
 
-    /// <summary>A slider: value kept in minValue..maxValue (whole if wholeNumbers); a change fires onValueChanged.</summary>
+    /// <summary>A slider: value kept in 0..maxValue; a change fires onValueChanged.</summary>
     public class Slider : Selectable
     {
         [System.Serializable]
@@ -63,20 +63,9 @@ namespace UnityEngine.UI
 
         private float minValue_;
         private float maxValue_ = 1f;
-        private bool wholeNumbers_;
         private float value_;
 
         public SliderEvent onValueChanged { get; set; } = new SliderEvent();
-
-        public float minValue
-        {
-            get => minValue_;
-            set
-            {
-                minValue_ = value;
-                Set(value_, true);
-            }
-        }
 
         public float maxValue
         {
@@ -88,29 +77,11 @@ namespace UnityEngine.UI
             }
         }
 
-        public bool wholeNumbers
-        {
-            get => wholeNumbers_;
-            set
-            {
-                wholeNumbers_ = value;
-                Set(value_, true);
-            }
-        }
-
         public virtual float value
         {
-            get => wholeNumbers_ ? Mathf.Round(value_) : value_;
+            get => value_;
             set => Set(value, true);
         }
-
-        public float normalizedValue
-        {
-            get => Mathf.Approximately(minValue_, maxValue_) ? 0f : Mathf.InverseLerp(minValue_, maxValue_, value);
-            set => this.value = Mathf.Lerp(minValue_, maxValue_, value);
-        }
-
-        public virtual void SetValueWithoutNotify(float input) => Set(input, false);
 
         protected virtual void Set(float input, bool sendCallback)
         {
@@ -130,8 +101,7 @@ namespace UnityEngine.UI
         {
             float lo = Mathf.Min(minValue_, maxValue_);
             float hi = Mathf.Max(minValue_, maxValue_);
-            float v = Mathf.Clamp(input, lo, hi);
-            return wholeNumbers_ ? Mathf.Round(v) : v;
+            return Mathf.Clamp(input, lo, hi);
         }
     }
 
@@ -284,41 +254,6 @@ namespace UnityEngine.UI
                 }
             }
             return false;
-        }
-
-        public IEnumerable<Toggle> ActiveToggles()
-        {
-            List<Toggle> on = new List<Toggle>();
-            foreach (Toggle t in toggles)
-            {
-                if (t != null && t.isOn)
-                {
-                    on.Add(t);
-                }
-            }
-            return on;
-        }
-
-        public void SetAllTogglesOff(bool sendCallback = true)
-        {
-            bool oldAllowSwitchOff = allowSwitchOff;
-            allowSwitchOff = true;
-            foreach (Toggle t in toggles.ToArray())
-            {
-                if (t == null)
-                {
-                    continue;
-                }
-                if (sendCallback)
-                {
-                    t.isOn = false;
-                }
-                else
-                {
-                    t.SetIsOnWithoutNotify(false);
-                }
-            }
-            allowSwitchOff = oldAllowSwitchOff;
         }
 
         /// <summary>Unless switching all off is allowed, turns the first toggle on when none is.</summary>
