@@ -89,16 +89,7 @@ namespace Host
         /// </summary>
         public static void Yard()
         {
-            PersistentManagers();
-            new GameObject("GameStateManager").AddComponent<GameStateManager>();
-            new GameObject("SelectedManager").AddComponent<SelectedManager>();
-            Floor();
-            var spawningPlace = new GameObject("SpawningPlace").AddComponent<SpawningPlace>();
-            spawningPlace.SpawnPoints = new[]
-            {
-                Obj("SpawnPoint_0", spawningPlace.gameObject, -10f, -3.5f, 2.67f).transform,
-                Obj("SpawnPoint_1", spawningPlace.gameObject, -7f, -3.5f, 2.67f).transform,
-            };
+            LocationBase(-10f, -7f);
             Door("HomeDoor", -12f, HomeSceneName, false);
 
             var panning = PanningCamera();

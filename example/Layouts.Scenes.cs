@@ -85,18 +85,7 @@ namespace Host
         /// </summary>
         public static void HomeScene()
         {
-            PersistentManagers();
-
-            new GameObject("GameStateManager").AddComponent<GameStateManager>();
-            new GameObject("SelectedManager").AddComponent<SelectedManager>();
-            Floor();
-
-            var spawningPlace = new GameObject("SpawningPlace").AddComponent<SpawningPlace>();
-            spawningPlace.SpawnPoints = new[]
-            {
-                Obj("SpawnPoint_0", spawningPlace.gameObject, -2f, -3.5f, 2.67f).transform,
-                Obj("SpawnPoint_1", spawningPlace.gameObject, 2f, -3.5f, 2.67f).transform,
-            };
+            LocationBase(-2f, 2f);
 
             PanningCamera();
 
@@ -204,6 +193,24 @@ namespace Host
             new GameObject("Inventory").AddComponent<Inventory>();
             new GameObject("PlayItemsManager").AddComponent<PlayItemsManager>().SceneNames = new[] { HomeSceneName, YardScene };
             new GameObject("FurnitureManager").AddComponent<FurnitureManager>().SceneNames = new[] { HomeSceneName, YardScene };
+        }
+
+        /// <summary>
+        /// What every location holds: the persistent managers, the scene's state and selection
+        /// managers, the floor and two spawn points at x0 and x1.
+        /// </summary>
+        static void LocationBase(float x0, float x1)
+        {
+            PersistentManagers();
+            new GameObject("GameStateManager").AddComponent<GameStateManager>();
+            new GameObject("SelectedManager").AddComponent<SelectedManager>();
+            Floor();
+            var spawningPlace = new GameObject("SpawningPlace").AddComponent<SpawningPlace>();
+            spawningPlace.SpawnPoints = new[]
+            {
+                Obj("SpawnPoint_0", spawningPlace.gameObject, x0, -3.5f, 2.67f).transform,
+                Obj("SpawnPoint_1", spawningPlace.gameObject, x1, -3.5f, 2.67f).transform,
+            };
         }
 
         /// <summary>
