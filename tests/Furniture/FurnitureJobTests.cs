@@ -132,7 +132,12 @@ namespace Tests.Furniture
 
             Click("ColorApplyButton");
             Assert.Equal(100, (int)MasterOfCoin.Instance.Value);
+            Assert.Equal(100, StableData.CurrentCoinNumber);
+            Assert.Equal("100", CoinDisplay.Instance.Text.text);
             Assert.Equal(1, GameData.RoomsData.CentralRoomData.FloorPatternIndex);
+            Click("DoneButton");
+            SaveAndPlayAgain();
+            Assert.Equal(100, (int)MasterOfCoin.Instance.Value);
             Assert.Empty(UnityHost.Exceptions);
         }
 

@@ -29,7 +29,8 @@ namespace Assets.Plugins.RichUnity.Properties
         private UnityEvent onRessurectEvent;
 
         /// <summary>
-        /// Fired by every AddValue, also when nothing changed (DeltaValue 0).
+        /// Fired by every AddValue and every set of CurrentValue, also when nothing changed
+        /// (DeltaValue 0).
         /// </summary>
         public UnityEvent<Property> OnValueChangedEvent
         {
@@ -53,12 +54,12 @@ namespace Assets.Plugins.RichUnity.Properties
         }
 
         /// <summary>
-        /// Setting it clamps to 0..MaxValue and fires no event.
+        /// Setting it goes through AddValue: clamped to 0..MaxValue, with the same events.
         /// </summary>
         public int CurrentValue
         {
             get { return currentValue; }
-            set { currentValue = Clamp(value); }
+            set { AddValue(value - currentValue); }
         }
 
         /// <summary>
