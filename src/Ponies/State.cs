@@ -7,6 +7,7 @@ namespace Ponies
     {
         Idle,
         Sleep,
-        Death
+        Death,
+        Dream
     }
 }

@@ -176,6 +176,19 @@ namespace Tests.Life
         }
 
         [Fact]
+        public void ASleepingPonyThatIsPickedUpWakes()
+        {
+            var pony = Play();
+            Set(pony, pony.ponyData.Rest, 9);
+            pony.SleepRequest();
+            Grab(pony);
+            Assert.Equal(State.Idle, pony.ponyData.state);
+            Assert.Equal(Eyes.State.Opened, pony.eyes.state);
+            Release();
+            Assert.Empty(UnityHost.Exceptions);
+        }
+
+        [Fact]
         public void ASavedSleepingPonySleepsOnAndWakesAtFullRest()
         {
             var pony = Play();

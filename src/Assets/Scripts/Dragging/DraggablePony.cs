@@ -54,7 +54,7 @@ namespace Assets.Scripts.Dragging
                 if (GameStateManager.Instance != null) GameStateManager.Instance.State = GameStateManager.States.DragPony;
                 // Dead or dreaming ponies keep their state; any other state is reset to Idle while
                 // held.
-                if (Pony.ponyData.state != State.Death && Pony.ponyData.state != State.Sleep) Pony.SetState(State.Idle);
+                if (Pony.ponyData.state != State.Death && Pony.ponyData.state != State.Dream) Pony.SetState(State.Idle);
             }
         }
 
