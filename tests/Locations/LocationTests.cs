@@ -1,3 +1,4 @@
+using Assets.Scripts.Items;
 using Assets.Scripts.Managers;
 using Assets.Scripts.Pony.ObjectActions;
 using Host;
@@ -43,6 +44,23 @@ namespace Tests.Locations
             Swipe(600, 500, 400, 0, 0.2f);
             Program.Run(3f);
             Assert.Equal(0f, Camera.main.transform.position.x, 1);
+            Assert.Empty(UnityHost.Exceptions);
+        }
+
+        [Fact]
+        public void HomeScenesItemsStayHomeWhenTheYardIsFirstVisited()
+        {
+            Play();
+            var apple = Object.Instantiate(Layouts.ItemPrefabs["Apple"], PlayItemsManager.Instance.transform);
+            PlayItemsManager.Instance.AddPlayItem(apple.GetComponent<PlayItem>());
+            GoToYard();
+            Assert.Empty(PlayItemsManager.Instance.GetComponentsInChildren<PlayItem>());
+
+            ClickObject("HomeDoor");
+            Program.Click("LocationLeftButton");
+            Program.RunUntil(() => Program.SceneName == Layouts.HomeSceneName, 5f);
+            Program.Run(1f);
+            Assert.Equal("Apple(Clone)", Assert.Single(PlayItemsManager.Instance.GetComponentsInChildren<PlayItem>()).name);
             Assert.Empty(UnityHost.Exceptions);
         }
     }

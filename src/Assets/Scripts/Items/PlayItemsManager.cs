@@ -79,14 +79,14 @@ namespace Assets.Scripts.Items
 				playItemsData = DataSaveManager.Instance.GetData<PPNGameData>().PlayItemsData;
 				var name = SceneManager.GetActiveScene().name;
 				var previousPlayableObjects = GetComponentsInChildren<PlayItem>();
-				// Items already under the manager are replaced by the saved list, so nothing is
-				// doubled after a scene change.
+				// Items already under the manager belong to the previous scene and go on every load;
+				// a saved list brings this scene's back, so nothing is doubled or carried over.
+				foreach (var item in previousPlayableObjects)
+				{
+					Destroy(item.gameObject);
+				}
 				if (playItemsData.PlayItemsDict.ContainsKey(name) == true)
 				{
-					foreach (var item in previousPlayableObjects)
-					{
-						Destroy(item.gameObject);
-					}
 					List<PlayItemsData.PlayItemData> items = playItemsData.PlayItemsDict[name];
 					foreach (var item in items)
 					{
