@@ -79,6 +79,8 @@ namespace Tests.Shop
             WaitForCoins();
             Assert.Equal(499 + 3 + 2, Coins);
             Assert.Equal(100, (int)Ore.Hardness);
+            Assert.Equal("100", Ore.CurrentValueText.text);
+            Assert.Equal(100, GameData.MineWorkData.CurrentOreHardness);
             Assert.Equal(0, Ore.CurrentConditionIndex);
             Assert.True(Ore.Conditions[0].activeSelf && !Ore.Conditions[3].activeSelf);
 
@@ -124,6 +126,20 @@ namespace Tests.Shop
             Assert.Equal(stage, Ore.CurrentConditionIndex);
             Assert.Equal(coins, Coins);
             Assert.Equal(100 - damage, GameData.MineWorkData.CurrentOreHardness);
+            Assert.Empty(UnityHost.Exceptions);
+        }
+
+        [Fact]
+        public void AnOreSavedOnAStageBorderReloadsOnThatStageAndTheNextTapPaysNothing()
+        {
+            Play();
+            GameData.MineWorkData.CurrentOreHardness = 50;
+            GoTo("MineButton", Layouts.MineWorkScene);
+            Assert.Equal(2, Ore.CurrentConditionIndex);
+            Tap(1);
+            WaitForCoins();
+            Assert.Equal(2, Ore.CurrentConditionIndex);
+            Assert.Equal(0, Coins);
             Assert.Empty(UnityHost.Exceptions);
         }
 

@@ -47,11 +47,11 @@ namespace Assets.Scripts.MineWork
             {
                 Hardness.StartValue = mineWorkData.CurrentOreHardness;
 
-                // Stage follows the share of hardness lost: with 4 stages and 30 of 100 left, 4 -
-                // (int)(0.3*4) - 1 = 2.
-                CurrentConditionIndex = Conditions.Length - (int)((float)Hardness.StartValue / Hardness.MaxValue * Conditions.Length) - 1;
+                // Stage follows the share of hardness lost, as HardnessChanged moves on at a border:
+                // with 4 stages and 30 of 100 left, 4 - ceil(0.3*4) = 2; 50 left gives 2 too.
+                CurrentConditionIndex = Conditions.Length - (int)Mathf.Ceil((float)Hardness.StartValue / Hardness.MaxValue * Conditions.Length);
 
-                // Full saved hardness gives -1 from the formula, so clamp to the first stage.
+                // A saved hardness above the max would give a negative index, so clamp to the first stage.
                 if (CurrentConditionIndex < 0)
                     CurrentConditionIndex = 0;
 
