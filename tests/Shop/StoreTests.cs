@@ -174,6 +174,20 @@ namespace Tests.Shop
             Assert.Empty(UnityHost.Exceptions);
         }
 
+        [Fact]
+        public void TheToyStoreOpensOnAToyItSells()
+        {
+            Play();
+            MasterOfCoin.Instance.Value.AddValue(5);
+            Open("ToyStoreButton");
+            var shown = Window.ItemDescriptions[Window.CurrentObjectIndex];
+            Assert.True(shown.BuyingAllowed);
+            Assert.Equal(shown.Price + "@", PriceText(Window));
+            Program.Click("BuyButton");
+            Assert.Empty(Owned);
+            Assert.Empty(UnityHost.Exceptions);
+        }
+
         /// <summary>
         /// The store steps over what is not for sale, and hides the arrow at either end.
         /// </summary>

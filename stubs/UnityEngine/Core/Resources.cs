@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (not Unity's code): Resources, loading the assets the host registers.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -58,7 +59,7 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>Every asset registered at the path or under that folder, in registration order.</summary>
+        /// <summary>Every asset registered at the path or under that folder, in the order of their paths, as an assets folder lists them.</summary>
         public static Object[] LoadAll(string path)
         {
             return LoadAll(path, typeof(Object));
@@ -78,7 +79,7 @@ namespace UnityEngine
         {
             string key = Normalize(path);
             List<Object> found = new List<Object>();
-            foreach (KeyValuePair<string, Object> pair in assets)
+            foreach (KeyValuePair<string, Object> pair in assets.OrderBy(entry => entry.Key, StringComparer.Ordinal))
             {
                 if (key.Length == 0 || pair.Key == key || pair.Key.StartsWith(key + "/", StringComparison.Ordinal))
                 {
