@@ -168,6 +168,31 @@ namespace Tests.Furniture
         }
 
         [Fact]
+        public void ASecondColourSessionOnAnObjectOfAnotherColourOpensWithNoFee()
+        {
+            Play();
+            MasterOfCoin.Instance.Value.AddValue(70);
+            Frames();
+            Click("ColorModeButton");
+            Press(Rooms.StartCentralRoom.Floor.gameObject);
+            Frames();
+            GameObject.Find("HueSlider").GetComponent<Slider>().value = 0.5f;
+            GameObject.Find("SaturationSlider").GetComponent<Slider>().value = 1f;
+            Click("ColorApplyButton");
+            Assert.Equal(40, (int)MasterOfCoin.Instance.Value);
+
+            var wall = Rooms.StartCentralRoom.BackWall;
+            Press(wall.gameObject);
+            Frames();
+            Assert.Null(GameObject.Find("ColorPriceText"));
+            Assert.Equal("0@", Text("ColorTotalText"));
+            Click("ColorApplyButton");
+            Assert.Equal(40, (int)MasterOfCoin.Instance.Value);
+            Assert.Equal(Color.white, wall.Color);
+            Assert.Empty(UnityHost.Exceptions);
+        }
+
+        [Fact]
         public void BuiltRoomsTakeTheNextIndexSaveTheirColoursThereAndCloseTheSideAtItsMaximum()
         {
             Play();

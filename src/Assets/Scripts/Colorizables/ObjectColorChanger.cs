@@ -39,15 +39,15 @@ namespace Assets.Scripts.Colorizables
             ColorizableObject = colorizableObject;
             // Captured before the picker is set so deny can restore it.
             ObjectStartColor = colorizableObject.Color;
+            // Set before the picker is given the object: the sliders move one at a time and would
+            // paint it with half-set colours; the object already has this colour.
+            ColorPicker.Color = ObjectStartColor;
             ColorPicker.ColorizableObject = colorizableObject;
             if (GameStateManager.Instance != null)
             {
                 GameStateManager.Instance.SetColorEditExactState();
             }
             
-            // Assigned after ColorizableObject so the picker pushes this colour back onto the
-            // object.
-            ColorPicker.Color = ObjectStartColor;
             if (PriceText != null)
             {
                 PriceText.gameObject.SetActive(false);
