@@ -84,11 +84,12 @@ namespace Tests.Items
             var fireplace = Object.FindObjectOfType<Fireplace>();
             Click(fireplace.UseButton);
             pony.ponyData.Fun.AddValue(-5);
+            pony.ponyData.Rest.AddValue(-5);
             Assert.True(fireplace.Fire.activeSelf);
             int needs = pony.ponyData.Fun + pony.ponyData.Rest + pony.ponyData.Health;
             UnityHost.Trigger(fireplace.Fire.GetComponent<Collider2D>(), pony.body.GetComponent<Collider2D>(), "Enter");
-            Program.Run(30f);
-            Assert.True(pony.ponyData.Fun + pony.ponyData.Rest + pony.ponyData.Health > needs);
+            // A tick every 4 to 7 seconds raises a need at random: waits for the first gain.
+            Assert.True(Program.RunUntil(() => pony.ponyData.Fun + pony.ponyData.Rest + pony.ponyData.Health > needs, 90f));
             Click(fireplace.UseButton);
             Assert.False(fireplace.Fire.activeSelf);
             Assert.Empty(UnityHost.Exceptions);
