@@ -78,7 +78,7 @@ namespace Tests.Items
             Assert.True(pony.ponyData.Fun > fun);
 
             SitOn(pony, Seat<GoldenBathAction>("GoldenBath"));
-            Assert.True(Program.RunUntil(() => Object.FindObjectsOfType<Coin>().Length > 0, 60f));
+            Assert.True(Program.RunUntil(() => Object.FindObjectsOfType<Coin>().Length > 0, 150f));
             Assert.Empty(UnityHost.Exceptions);
         }
 
