@@ -50,12 +50,12 @@ public class WaterSource : MonoBehaviour
                 // to -3 always points down.
                 obj.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-1f, 4f) * (SpawnRight ? 1 : -1), UnityEngine.Random.Range(-1f, -3f)), ForceMode2D.Impulse);
 
-                // Mirroring is applied to the drop's current scale, so a reused drop that already
-                // carries a flip could be turned back.
+                // Mirroring sets the drop's scale to face left, so a reused drop that already
+                // carries a flip keeps it.
                 if (!SpawnRight)
                 {
                     Vector3 localScale = obj.transform.localScale;
-                    localScale.x = -localScale.x;
+                    localScale.x = -Mathf.Abs(localScale.x);
                     obj.transform.localScale = localScale;
                 }
             }

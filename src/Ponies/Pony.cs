@@ -180,9 +180,9 @@ namespace Ponies
         }
         void InstantiateBasicTimers()
         {
-            // Created paused. It only runs while satiety is zero and costs 1 health every 12
-            // seconds.
-            eventTimersBundle.InstantiateTimer("HealthReduce", true, 12f, false, () => AddProperty(ponyData.Health, -1));
+            // Created paused. It only runs while satiety is zero and costs 1 health every 720
+            // seconds (12 minutes).
+            eventTimersBundle.InstantiateTimer("HealthReduce", true, 720f, false, () => AddProperty(ponyData.Health, -1));
             // The first growth delay comes from the save, and GrowUp resets it to 1500 seconds for
             // each later stage.
             eventTimersBundle.InstantiateTimer("AgeUpdate", true, ponyData.TimeRemainingToGrow, true, GrowUp);
@@ -255,9 +255,9 @@ namespace Ponies
 
             UpdateDataParams();
 
-            // A right mouse click tries to bury the pony, and Bury does nothing unless the pony is
-            // dead.
-            if (Input.GetMouseButtonDown(1))
+            // A right mouse click tries to bury the pony shown in this scene, and Bury does nothing
+            // unless the pony is dead.
+            if (Input.GetMouseButtonDown(1) && EnableBody)
             {
                 Bury();
             }

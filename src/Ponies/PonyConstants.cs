@@ -41,10 +41,9 @@ namespace Ponies
 
         public const string HealthReduceTimerName = "HealthReduce";
         /// <summary>
-        /// The period is in seconds here even though the example ends in minutes: 7200 s over 10
-        /// steps is 720 s per step.
+        /// In seconds, as the other periods: 7200 s over 10 steps is 720 s per step.
         /// </summary>
-        public const float HealthReducePeriod = 12f;//2 hours period to 0 = 7200 => 7200/MaxProperty=720s => 720/60=12min
+        public const float HealthReducePeriod = 720f;//2 hours period to 0 = 7200 => 7200/MaxProperty=720s => 720/60=12min
 
         public const string RestReduceTimerName = "RestReduce";
         public const float RestReducePeriod = 108f;

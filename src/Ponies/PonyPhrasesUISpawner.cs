@@ -5,7 +5,7 @@ using UnityEngine;
 namespace Ponies
 {
     /// <summary>
-    /// Keeps one bubble per pet, matched to the pet by its index in PoniesManager.Instance.Ponies.
+    /// Keeps one bubble per pet, matched to the pet it follows.
     /// </summary>
     public class PonyPhrasesUISpawner : MonoBehaviour
     {
@@ -25,8 +25,7 @@ namespace Ponies
         {
             // Bubbles are made on first use, so only pets in the list at that moment get one.
             Init();
-            // A pet added later, or missing from the list, has no bubble at its index, and this
-            // lookup throws.
+            // A pet added later, or missing from the list, has no bubble, and this lookup throws.
             PonyPhrase phrase = phrases[GetPonyIndex(pony)];
             phrase.text.text = str;
             phrase.offset = offset;
@@ -36,9 +35,8 @@ namespace Ponies
         public void HidePhrase(Pony pony)
         {
             int ponyIndex = GetPonyIndex(pony);
-            // Guards against a missing bubble when bubbles were never made; an index of -1 still
-            // passes this test.
-            if (phrases.Count > ponyIndex)
+            // A pet without a bubble (bubbles not made yet) has nothing to hide.
+            if (ponyIndex >= 0)
             {
                 phrases[ponyIndex].Hide();
             }
@@ -65,7 +63,7 @@ namespace Ponies
 
         int GetPonyIndex(Pony p)
         {
-            return PoniesManager.Instance.Ponies.IndexOf(p);
+            return phrases.FindIndex(phrase => phrase.target == p);
         }
     }
 }

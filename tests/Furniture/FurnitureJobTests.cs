@@ -5,6 +5,7 @@ using Assets.Scripts.Movables;
 using Assets.Scripts.Patterns;
 using Assets.Scripts.Pony.Appearance;
 using Assets.Scripts.Pony.ObjectActions;
+using Assets.Scripts.Save.Data;
 using Assets.Scripts.Selectables;
 using Host;
 using Ponies;
@@ -51,6 +52,8 @@ namespace Tests.Furniture
             Assert.Equal(3f, saved.Position.X, 3);
             Assert.Equal(-1f, saved.FlipX);
             Click("DoneButton");
+            // A piece saved with a name that no prefab has is passed over at load.
+            GameData.FurnitureData.FurniturePiecesDict[Layouts.HomeSceneName].Insert(0, new FurnitureData.FurniturePieceData { Name = "" });
             SaveAndPlayAgain();
             Assert.Equal(3f, Movable("Sofa").ObjectPosition.x, 3);
             Assert.Equal(-1f, Movable("Sofa").FlipX);

@@ -36,6 +36,25 @@ namespace Tests.Items
         }
 
         [Fact]
+        public void WhenOneOfTwoPoniesOnTheFoodLeavesTheOtherEatsOn()
+        {
+            Play();
+            GameData.PoniesData.Ponies.Add(new PonyData { Name = "Pony1", Location = Layouts.HomeSceneName });
+            SaveAndPlayAgain();
+            var stays = PoniesManager.Instance.Ponies[0];
+            var leaves = PoniesManager.Instance.Ponies[1];
+            stays.ponyData.Satiety.AddValue(-6);
+            var apple = Place("Apple", stays.MouthPosition);
+            Touch(apple, stays);
+            Touch(apple, leaves);
+            Touch(apple, leaves, "Exit");
+
+            Program.Run(1.6f);
+            Assert.Equal(6, (int)stays.ponyData.Satiety);
+            Assert.Empty(UnityHost.Exceptions);
+        }
+
+        [Fact]
         public void OverfedPonyVomitsAndTheVomitIsASavedPlayItem()
         {
             var pony = Play();

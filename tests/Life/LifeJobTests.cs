@@ -186,11 +186,13 @@ namespace Tests.Life
         {
             var pony = Play();
             Set(pony, pony.ponyData.Satiety, 0);
-            Program.Run(12.5f);
+            Pass(719f);
+            Assert.Equal(10, (int)pony.ponyData.Health);
+            Pass(2f);
             Assert.Equal(9, (int)pony.ponyData.Health);
 
             Set(pony, pony.ponyData.Health, 1);
-            Program.Run(12f);
+            Pass(721f);
             Assert.Equal(State.Death, pony.ponyData.state);
             Assert.True(GameObject.Find("Face_Death").activeSelf);
             var needs = Needs(pony);

@@ -82,6 +82,26 @@ namespace Tests.Life
         }
 
         [Fact]
+        public void AfterABurialTheOtherPonysPhrasesAreInItsOwnBubble()
+        {
+            Play();
+            GameData.PoniesData.Ponies.Add(new PonyData { Name = "Pony1", Location = Layouts.HomeSceneName });
+            SaveAndPlayAgain();
+            var first = PoniesManager.Instance.Ponies[0];
+            var other = PoniesManager.Instance.Ponies[1];
+            Assert.True(Program.RunUntil(() => BubbleText(other) != null, 41f));
+            Set(first, first.ponyData.Health, 0);
+            UnityHost.SetMouseButton(1, true);
+            Program.Run(0.1f);
+            UnityHost.SetMouseButton(1, false);
+            Program.Run(6f);
+            Assert.True(first == null);
+
+            Assert.True(Program.RunUntil(() => BubbleText(other) != null, 41f));
+            Assert.Empty(UnityHost.Exceptions);
+        }
+
+        [Fact]
         public void TheRandomLineFollowsTheFunLevel()
         {
             var pony = Play();
@@ -214,11 +234,11 @@ namespace Tests.Life
         {
             var pony = Play();
             Set(pony, pony.ponyData.Satiety, 0);
-            Program.Run(12.5f);
+            Pass(721f);
             Assert.Equal(9, (int)pony.ponyData.Health);
-            Set(pony, pony.ponyData.Satiety, 1);
+            Set(pony, pony.ponyData.Satiety, 10);
             int health = pony.ponyData.Health;
-            Pass(36f);
+            Pass(730f);
             Assert.Equal(health, (int)pony.ponyData.Health);
             Assert.Empty(UnityHost.Exceptions);
         }
@@ -250,11 +270,22 @@ namespace Tests.Life
             UnityHost.SetMouseButton(0, false);
             Program.Run(0.2f);
 
+            pony.ChangeLocation(Layouts.YardScene);
             pony = SaveAndPlayAgain();
             Assert.Equal(State.Death, pony.ponyData.state);
             var needs = Needs(pony);
             Pass(120f);
             Assert.Equal(needs, Needs(pony));
+
+            // Saved in the Yard, it is not shown at home, and a right click there leaves it.
+            UnityHost.SetMouseButton(1, true);
+            Program.Run(0.1f);
+            UnityHost.SetMouseButton(1, false);
+            Program.Run(2.5f);
+            Assert.True(pony != null);
+            Assert.Single(GameData.PoniesData.Ponies);
+            pony.ChangeLocation(Layouts.HomeSceneName);
+            pony.CheckLocation();
 
             UnityHost.SetMouseButton(1, true);
             Program.Run(0.1f);

@@ -1,4 +1,8 @@
 using System.Linq;
+using Assets.Scripts.Coins;
+using Assets.Scripts.Managers;
+using Assets.Scripts.Movables;
+using Assets.Scripts.Selectables;
 using Assets.Scripts.UI.Ponies;
 using Host;
 using Ponies;
@@ -58,6 +62,33 @@ namespace Tests.Locations
 
             var row = PoniesManager.Instance.Ponies.Select(pony => pony.PonyPortrate.transform.parent.localPosition.x);
             Assert.Equal(xs, row.ToArray());
+            Assert.Empty(UnityHost.Exceptions);
+        }
+
+        /// <summary>
+        /// A second coin display, state, selection or move manager that wakes goes, and the first
+        /// stays the one in use: the coins it shows still follow the total.
+        /// </summary>
+        [Fact]
+        public void ASecondManagerThatWakesGoesAndTheFirstStaysInUse()
+        {
+            Play();
+            var display = CoinDisplay.Instance;
+            var states = GameStateManager.Instance;
+            var selected = SelectedManager.Instance;
+            var mover = ObjectMover.Instance;
+            foreach (var first in new MonoBehaviour[] { display, states, selected, mover })
+            {
+                Object.Instantiate(first.gameObject);
+            }
+            Program.Run(0.1f);
+
+            Assert.Same(display, CoinDisplay.Instance);
+            Assert.Same(states, GameStateManager.Instance);
+            Assert.Same(selected, SelectedManager.Instance);
+            Assert.Same(mover, ObjectMover.Instance);
+            MasterOfCoin.Instance.Value.AddValue(7);
+            Assert.Equal(MasterOfCoin.Instance.Value.CurrentValue.ToString(), display.Text.text);
             Assert.Empty(UnityHost.Exceptions);
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Assets.Scripts.DailyGift;
 using Host;
 using UnityEngine;
@@ -27,11 +28,13 @@ namespace Tests.Shop
                 Assert.True(Day(0).TodayText.gameObject.activeSelf);
                 Assert.True(Day(1).TomorrowText.gameObject.activeSelf);
                 Program.Click("GetRewardButton");
+                Program.Click("GetRewardButton");
                 Program.Run(1f);
                 Assert.False(Shown("Calendar"));
                 Assert.Equal(10, Coins);
                 Assert.Equal(0, StableData.LastDailyRewardIndex);
-                Assert.Equal(Start, DateTime.Parse(StableData.DailyRewardDay).ToUniversalTime());
+                Assert.Equal(Start, DateTime.Parse(StableData.DailyRewardDay, CultureInfo.InvariantCulture));
+                Assert.Equal(DateTimeKind.Utc, NetworkDateTime.GetNistDateTime().Kind);
 
                 server.Today = Start.AddDays(1);
                 SaveAndPlayAgain();
@@ -64,7 +67,7 @@ namespace Tests.Shop
             using (new TimeServer(Start.AddDays(daysPassed)))
             {
                 Play();
-                StableData.DailyRewardDay = Start.ToLocalTime().ToString();
+                StableData.DailyRewardDay = Start.ToString(CultureInfo.InvariantCulture);
                 StableData.LastDailyRewardIndex = lastClaimed;
                 SaveAndPlayAgain();
                 Assert.Equal(expectedDay >= 0, Shown("Calendar"));
@@ -76,7 +79,7 @@ namespace Tests.Shop
                     Assert.Equal(expectedDay, StableData.LastDailyRewardIndex);
                     // Day 1 begins a new streak on today's date.
                     var streakStart = expectedDay == 0 ? Start.AddDays(daysPassed) : Start;
-                    Assert.Equal(streakStart, DateTime.Parse(StableData.DailyRewardDay).ToUniversalTime());
+                    Assert.Equal(streakStart, DateTime.Parse(StableData.DailyRewardDay, CultureInfo.InvariantCulture));
                 }
             }
             Assert.Empty(UnityHost.Exceptions);
@@ -92,11 +95,38 @@ namespace Tests.Shop
                 Assert.False(Shown("Calendar"));
                 Assert.Equal(0, server.Requests);
             }
-            // Reachable but nothing answers: a streak under way shows nothing.
+            // Reachable but nothing answers: neither a first visit nor a streak under way shows it.
             UnityHost.InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-            StableData.DailyRewardDay = Start.ToLocalTime().ToString();
             SaveAndPlayAgain();
             Assert.False(Shown("Calendar"));
+            StableData.DailyRewardDay = Start.ToString(CultureInfo.InvariantCulture);
+            SaveAndPlayAgain();
+            Assert.False(Shown("Calendar"));
+            Assert.Empty(UnityHost.Exceptions);
+        }
+
+        [Fact]
+        public void AStreakBegunInOneCultureGoesOnInAnother()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            try
+            {
+                using (var server = new TimeServer(Start))
+                {
+                    CultureInfo.CurrentCulture = new CultureInfo("en-US");
+                    Play();
+                    Program.Click("GetRewardButton");
+                    server.Today = Start.AddDays(1);
+                    CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                    SaveAndPlayAgain();
+                    Assert.True(Shown("Calendar"));
+                    Assert.True(Day(1).TodayText.gameObject.activeSelf);
+                }
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
             Assert.Empty(UnityHost.Exceptions);
         }
     }

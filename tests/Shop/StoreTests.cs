@@ -125,6 +125,21 @@ namespace Tests.Shop
         }
 
         [Fact]
+        public void TheStoreOpensOnAPieceForSaleAfterTheInventoryShowedOneThatIsNot()
+        {
+            Play();
+            var table = FurnitureManager.Instance.FurniturePieces.First(piece => piece.name == "Table");
+            table.BuyingAllowed = false;
+            Inventory.Instance.AddObject(table);
+            Program.Click("MoveModeButton");
+            Open("FurnitureInventoryButton");
+            Assert.Same(table, FurnitureWindow.Instance.ItemDescriptions[FurnitureWindow.Instance.CurrentObjectIndex]);
+            Open("FurnitureStoreButton");
+            Assert.True(FurnitureWindow.Instance.ItemDescriptions[FurnitureWindow.Instance.CurrentObjectIndex].BuyingAllowed);
+            Assert.Empty(UnityHost.Exceptions);
+        }
+
+        [Fact]
         public void PonyDialogShowsThePriceAndSaysYesOnlyWhenAffordableUntilSixPonies()
         {
             Play();

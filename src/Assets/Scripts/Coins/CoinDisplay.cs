@@ -62,7 +62,10 @@ namespace Assets.Scripts.Coins
 
         public void OnDestroy()
         {
-            Instance = null;
+            if (Instance == this)
+            {
+                Instance = null;
+            }
         }
     }
 }

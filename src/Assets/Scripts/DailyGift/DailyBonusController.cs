@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Assets.Plugins.RichUnity.Lerps;
 using Assets.Plugins.RichUnity.Save;
 using Assets.Scripts.Coins;
@@ -36,11 +37,13 @@ namespace Assets.Scripts.DailyGift
 
         private void OnGetRewardButtonClick()
         {
-            // Paying the first day restarts the streak date; later days only advance the index.
+            // Paying the first day restarts the streak date; later days only advance the index. Paid
+            // once: the button stays off while the calendar hides.
+            GetRewardButton.interactable = false;
             MasterOfCoin.Instance.Value.AddValue(Items[currentItemIndex].RewardValue);
             if (currentItemIndex == 0)
             {
-                stableData.DailyRewardDay = dateTime.ToString();
+                stableData.DailyRewardDay = dateTime.ToString(CultureInfo.InvariantCulture);
             }
             stableData.LastDailyRewardIndex = currentItemIndex;
             Lerper.Decrease();
@@ -54,9 +57,9 @@ namespace Assets.Scripts.DailyGift
             if (InternetReachable)
             {
                 daysPassed = DaysPassed;
-                // Shown on first ever visit, or when at least a day passed since the streak start
-                // and today's slot was not already claimed.
-                if (stableData.DailyRewardDay == null || (daysPassed >= 1 && daysPassed != stableData.LastDailyRewardIndex))
+                // Shown on first ever visit once the date is known, or when at least a day passed
+                // since the streak start and today's slot was not already claimed.
+                if ((stableData.DailyRewardDay == null && dateTime != default(DateTime)) || (daysPassed >= 1 && daysPassed != stableData.LastDailyRewardIndex))
                 {
                     Lerper.Increase();
                     //table formation
@@ -117,9 +120,8 @@ namespace Assets.Scripts.DailyGift
                     {
                         return -1;
                     }
-                    // The date was saved with DateTime.ToString, so parsing depends on the same
-                    // culture.
-                    var lastRewardDay = DateTime.Parse(stableData.DailyRewardDay);
+                    // Saved and parsed in the invariant culture, so a change of culture reads it.
+                    var lastRewardDay = DateTime.Parse(stableData.DailyRewardDay, CultureInfo.InvariantCulture);
                     return (dateTime - lastRewardDay).Days;
                 }
                 catch (Exception)

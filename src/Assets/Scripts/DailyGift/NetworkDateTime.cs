@@ -18,11 +18,13 @@ namespace Assets.Scripts.DailyGift
         public static DateTime GetNistDateTime()
         {
             var response = WebRequest.Create(Address);
-            var webResponse = response.GetResponse();
-            var dat = webResponse.Headers["date"];
-            // RFC 1123 header format; throws if the header is missing or differs.
-            return DateTime.ParseExact(dat, "ddd, dd MMM yyyy HH:mm:ss 'GMT'", CultureInfo.InvariantCulture.DateTimeFormat,
-                       DateTimeStyles.AssumeUniversal);
+            using (var webResponse = response.GetResponse())
+            {
+                var dat = webResponse.Headers["date"];
+                // RFC 1123 header format; throws if the header is missing or differs.
+                return DateTime.ParseExact(dat, "ddd, dd MMM yyyy HH:mm:ss 'GMT'", CultureInfo.InvariantCulture.DateTimeFormat,
+                           DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal);
+            }
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -26,6 +27,8 @@ namespace Assets.Scripts.Items
         protected UnityEventTimer NextHrumHrumTimer = new UnityEventTimer();
 
         Ponies.Pony pony;
+        // Every pony standing on the food; the last one to come is the one that eats.
+        List<Ponies.Pony> standingPonies = new List<Ponies.Pony>();
         int toughness;
 
         protected override PlayItemsData.PlayItemData InstantiateData()
@@ -119,6 +122,7 @@ namespace Assets.Scripts.Items
             if (collision.tag == "Pony")
             {
                 pony = collision.transform.parent.GetComponent<Ponies.Pony>();
+                standingPonies.Add(pony);
                 StartEatTimer.Start();
             }
         }
@@ -127,6 +131,13 @@ namespace Assets.Scripts.Items
         {
             if (collision.tag == "Pony")
             {
+                // Another pony still standing on the food goes on eating it.
+                standingPonies.Remove(collision.transform.parent.GetComponent<Ponies.Pony>());
+                if (standingPonies.Count > 0)
+                {
+                    pony = standingPonies[standingPonies.Count - 1];
+                    return;
+                }
                 StartEatTimer.EndNoEvent();
                 NextHrumHrumTimer.Looped = false;
                 NextHrumHrumTimer.EndNoEvent();

@@ -125,7 +125,10 @@ namespace Assets.Scripts.Items
                     var data1 = furnitureData.FurniturePiecesDict[sceneName];
                     foreach (var furniturePieceData in data1)
                     {
-                        // Find returns null for a saved name with no prefab.
+                        // A saved name with no prefab (an empty one) has nothing to rebuild; the
+                        // rest are restored.
+                        if (!FurniturePieces.Exists((piece) => { return piece.name.Equals(furniturePieceData.Name); }))
+                            continue;
                         var newFurniturePiece = Instantiate(FurniturePieces.Find((piece) => { return piece.name.Equals(furniturePieceData.Name); }), transform);
                         var movableObj = newFurniturePiece.GetComponentInChildren<MovableObject>();
                         newFurniturePiece.transform.localPosition = furniturePieceData.Position;

@@ -41,7 +41,10 @@ namespace Assets.Scripts.Managers
 
 		private void OnDestroy()
 		{
-			Instance = null;
+			if (Instance == this)
+			{
+				Instance = null;
+			}
 		}
 
         /// <summary>

@@ -67,7 +67,10 @@ namespace Assets.Scripts.Movables
 
         private void OnDestroy()
         {
-            Instance = null;
+            if (Instance == this)
+            {
+                Instance = null;
+            }
         }
 
         public void Start()
@@ -311,13 +314,12 @@ namespace Assets.Scripts.Movables
         {
             MoveObject(-ObjectToMove.MovementDistance);
 
-            // After a step left, right is surely possible again; the left button is checked only
-            // when right was already on.
+            // After a step left, right is surely possible again; the left button is checked too.
             if (!RightButton.gameObject.activeSelf)
             {
                 RightButton.gameObject.SetActive(true);
             }
-            else if (!ObjectToMove.CanMoveLeft)
+            if (!ObjectToMove.CanMoveLeft)
             {
                 LeftButton.gameObject.SetActive(false);
             }
@@ -373,7 +375,7 @@ namespace Assets.Scripts.Movables
             {
                 LeftButton.gameObject.SetActive(true);
             }
-            else if (!ObjectToMove.CanMoveRight)
+            if (!ObjectToMove.CanMoveRight)
             {
                 RightButton.gameObject.SetActive(false);
             }

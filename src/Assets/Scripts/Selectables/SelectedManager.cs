@@ -29,7 +29,10 @@ namespace Assets.Scripts.Selectables
         {
             // Forces the current object to unselect so its outline and colliders are restored.
             ClearSelected(true);
-            Instance = null;
+            if (Instance == this)
+            {
+                Instance = null;
+            }
         }
 
         public void ClearSelected(bool ignoreAllowance)

@@ -25,7 +25,10 @@ namespace Assets.Scripts.StateChanged
 
         private void OnDestroy()
         {
-            Instance = null;
+            if (Instance == this)
+            {
+                Instance = null;
+            }
         }
 
         public override void OnStateOn()

@@ -198,6 +198,17 @@ namespace Assets.Scripts.UI.ItemsWindows
 				SetActiveInventoryItemUI(false);
 			}
 
+			// An item not for sale (reached in the inventory) gives way to the nearest one that
+			// is, preferring the previous one, as OpenAsInventory does for unowned items.
+			if (!ItemDescriptions[CurrentObjectIndex].BuyingAllowed)
+			{
+				UpdateButtons();
+				if (CurrentObjectIndex != prevObjectIndex)
+					CurrentObjectIndex = prevObjectIndex;
+				else
+					CurrentObjectIndex = nextObjectIndex;
+			}
+
 			SetCurrentObjectUI();
 			UpdateButtons();
 
