@@ -64,7 +64,7 @@ public class Diaper : Toy
     {
         // The dirty item spawns one unit left of the nappy at a fixed depth of 2.67.
         var poopPos = transform.position;
-        poopPos.z = 2.67f;
+        poopPos.z = PonyConstants.PlayLayerZ;
         poopPos.x--;
 
         var poop = Instantiate(DiaperDirty, poopPos, Quaternion.identity) as GameObject;

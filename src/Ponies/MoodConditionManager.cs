@@ -48,7 +48,7 @@ namespace Ponies
         void CalculateCurrentMaxCondition()
         {
             // Health of 10 allows 100, health of 5 caps condition at 50.
-            maxConditionFromHealth = (int)(100f * (pony.ponyData.Health.CurrentValue / 10f) );
+            maxConditionFromHealth = (int)(PonyConstants.MaxCondition * (pony.ponyData.Health.CurrentValue / 10f) );
         }
 
         void SetMood()
@@ -79,11 +79,11 @@ namespace Ponies
 
             // Dividing every weight by the same constant cancels out in the weighted average.
             float constK = 0.2f;
-            float restWeight = (exponentBases[(int)pony.ponyData.Rest.CurrentValue] * 0.3f) / constK;
-            float toiletWeight = (exponentBases[(int)pony.ponyData.Toilet.CurrentValue] * 0.1f) / constK;
-            float staityWeight = (exponentBases[(int)pony.ponyData.Satiety.CurrentValue] * 0.35f) / constK;
-            float hygieneWeight = (exponentBases[(int)pony.ponyData.Hygiene.CurrentValue] * 0.1f) / constK;
-            float funWeight = (exponentBases[(int)pony.ponyData.Fun.CurrentValue] * 0.15f) / constK;
+            float restWeight = (exponentBases[(int)pony.ponyData.Rest.CurrentValue] * PonyConstants.RestWeight) / constK;
+            float toiletWeight = (exponentBases[(int)pony.ponyData.Toilet.CurrentValue] * PonyConstants.ToiletWeight) / constK;
+            float staityWeight = (exponentBases[(int)pony.ponyData.Satiety.CurrentValue] * PonyConstants.SatietyWeight) / constK;
+            float hygieneWeight = (exponentBases[(int)pony.ponyData.Hygiene.CurrentValue] * PonyConstants.HygieneWeight) / constK;
+            float funWeight = (exponentBases[(int)pony.ponyData.Fun.CurrentValue] * PonyConstants.FunWeight) / constK;
             
             // Weighted average of needs times 10. For example, if all needs are 10, the result is
             // 100 before the health cap.

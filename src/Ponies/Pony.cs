@@ -87,7 +87,7 @@ namespace Ponies
 
             // Y is fixed (0 in the creation scene, -3.5 elsewhere), so only the saved X is
             // restored.
-            body.transform.position = new Vector3(ponyData.Position.X, SceneManager.GetActiveScene().name == "PonyCreation" ? 0 : -3.5f, 2.67f);
+            body.transform.position = new Vector3(ponyData.Position.X, SceneManager.GetActiveScene().name == "PonyCreation" ? 0 : -3.5f, PonyConstants.PlayLayerZ);
         }
 
         void InitializeByDataOnEnable()
@@ -182,20 +182,20 @@ namespace Ponies
         {
             // Created paused. It only runs while satiety is zero and costs 1 health every 720
             // seconds (12 minutes).
-            eventTimersBundle.InstantiateTimer("HealthReduce", true, 720f, false, () => AddProperty(ponyData.Health, -1));
+            eventTimersBundle.InstantiateTimer("HealthReduce", true, PonyConstants.HealthReducePeriod, false, () => AddProperty(ponyData.Health, -1));
             // The first growth delay comes from the save, and GrowUp resets it to 1500 seconds for
             // each later stage.
             eventTimersBundle.InstantiateTimer("AgeUpdate", true, ponyData.TimeRemainingToGrow, true, GrowUp);
-            eventTimersBundle.InstantiateTimer("RestReduce", true, 108f, true, () => AddProperty(ponyData.Rest, -1));
-            eventTimersBundle.InstantiateTimer("ToiletReduce", true, 120f, true, () => AddProperty(ponyData.Toilet, -1));
-            eventTimersBundle.InstantiateTimer("SatietyReduce", true, 108f, true, () => AddProperty(ponyData.Satiety, -1));
-            eventTimersBundle.InstantiateTimer("HygieneReduce", true, 186f, true, () => AddProperty(ponyData.Hygiene, -1));
-            eventTimersBundle.InstantiateTimer("FunReduce", true, 72f, true, () => AddProperty(ponyData.Fun, -1));
+            eventTimersBundle.InstantiateTimer("RestReduce", true, PonyConstants.RestReducePeriod, true, () => AddProperty(ponyData.Rest, -1));
+            eventTimersBundle.InstantiateTimer("ToiletReduce", true, PonyConstants.ToiletReducePeriod, true, () => AddProperty(ponyData.Toilet, -1));
+            eventTimersBundle.InstantiateTimer("SatietyReduce", true, PonyConstants.SatietyReducePeriod, true, () => AddProperty(ponyData.Satiety, -1));
+            eventTimersBundle.InstantiateTimer("HygieneReduce", true, PonyConstants.HygieneReducePeriod, true, () => AddProperty(ponyData.Hygiene, -1));
+            eventTimersBundle.InstantiateTimer("FunReduce", true, PonyConstants.FunReducePeriod, true, () => AddProperty(ponyData.Fun, -1));
 
             // Paused until sleep starts. While asleep it restores 1 rest every 7 seconds.
-            eventTimersBundle.InstantiateTimer("RestIncrease", true, 7f, false, () => AddProperty(ponyData.Rest, 1));
+            eventTimersBundle.InstantiateTimer("RestIncrease", true, PonyConstants.RestIncreasePeriod, false, () => AddProperty(ponyData.Rest, 1));
             // Used only as a cooldown, so floor accidents happen at most once per 180 seconds.
-            eventTimersBundle.InstantiateTimer("PoopOnFloorDelay", false, 180f, false);
+            eventTimersBundle.InstantiateTimer("PoopOnFloorDelay", false, PonyConstants.PoopOnFloorDelay, false);
             eventTimersBundle.InstantiateTimer("NotificationsOfNeeds", true, 10f, true, () =>
             {
                 if (body.gameObject.activeInHierarchy)
@@ -206,7 +206,7 @@ namespace Ponies
                     notificationsOfNeeds.UpdateNeeds();
                     // After each tick the next one is rerolled to somewhere between 10 and 40
                     // seconds.
-                    eventTimersBundle["NotificationsOfNeeds"].TimeLimit = Random.Range(10f, 40f);
+                    eventTimersBundle["NotificationsOfNeeds"].TimeLimit = Random.Range(PonyConstants.NotificationsOfNeedsPeriodMin, PonyConstants.NotificationsOfNeedsPeriodMax);
                 }
             });
         }
@@ -286,7 +286,7 @@ namespace Ponies
                 DestroyImmediate(oldBody.gameObject);
 
                 OnSetBodyUpdate();
-                eventTimersBundle["AgeUpdate"].TimeLimit = 1500f;
+                eventTimersBundle["AgeUpdate"].TimeLimit = PonyConstants.GrowingUpPeriod;
             }
             else
             {

@@ -19,14 +19,14 @@ namespace Ponies.Appearance
         public HingeJoint2D LeftLeg;
         public HingeJoint2D RightLeg;
 
-        private float baseHandSpeed = 300;
+        private float baseHandSpeed = PonyConstants.BaseHandSpeed;
 
         private UnityEventTimersBundle<string> eventTimersBundle = new UnityEventTimersBundle<string>();
-        private float startMovingPeriod = 2;
+        private float startMovingPeriod = PonyConstants.HandMovingBasePeriod;
 
         public HingeJoint2D Head;
         private float headRightLimit;
-        private float baseHeadSpeed = 55;
+        private float baseHeadSpeed = PonyConstants.BaseHeadSpeed;
 
         private int headLayer;
 
@@ -204,9 +204,9 @@ namespace Ponies.Appearance
         public void StopCry()
         {
             crying = false;
-            startMovingPeriod = 2;
-            baseHandSpeed = 300;
-            baseHeadSpeed = 55;
+            startMovingPeriod = PonyConstants.HandMovingBasePeriod;
+            baseHandSpeed = PonyConstants.BaseHandSpeed;
+            baseHeadSpeed = PonyConstants.BaseHeadSpeed;
         }
 
         /// <summary>
@@ -225,7 +225,7 @@ namespace Ponies.Appearance
         /// </summary>
         public void StopSleep()
         {
-            startMovingPeriod = 2;
+            startMovingPeriod = PonyConstants.HandMovingBasePeriod;
             Head.useMotor = true;
             // Resumes the head timer that StartSleep paused.
             eventTimersBundle.ResumeTimer("HeadMoving", true);
@@ -248,7 +248,7 @@ namespace Ponies.Appearance
                 // play area.
                 GameObject shit = Instantiate(
                     ShitPrefab,
-                    new Vector3(this.transform.position.x, this.transform.position.y, 2.67f),
+                    new Vector3(this.transform.position.x, this.transform.position.y, PonyConstants.PlayLayerZ),
                     Quaternion.identity);
                 PlayItemsManager.Instance.AddPlayItem(shit.GetComponent<PlayItem>());
             }
@@ -430,7 +430,7 @@ namespace Ponies.Appearance
         public void SetFromPlace()
         {
             UnclampBody();
-            transform.position = new Vector3(transform.position.x, transform.position.y, 2.67f);
+            transform.position = new Vector3(transform.position.x, transform.position.y, PonyConstants.PlayLayerZ);
             Shadow.SetActive(true);
             GetComponent<UnityEngine.Rendering.SortingGroup>().sortingOrder = 600;
 

@@ -277,7 +277,7 @@ namespace Ponies.Appearance
             GameObject vomit = Instantiate(VomitPrefab);
             var pos = transform.position;
             // Fixed depth for the vomit object.
-            pos.z = 2.67f;
+            pos.z = PonyConstants.PlayLayerZ;
             vomit.transform.position = pos;
             // Pushes the vomit left or right at random, with an impulse of 3.
             vomit.GetComponent<Rigidbody2D>().AddForce(Vector2.left * (Random.Range(0, 2) == 0 ? 1 : -1) * 3.0f, ForceMode2D.Impulse);

@@ -82,7 +82,7 @@ namespace Assets.Scripts.Items
 				transform.localScale = new Vector3(1, 1, 1);
 				pony.StopSuck(transform);
 				// Puts the item back at the normal depth for loose items.
-				transform.position = new Vector3(transform.position.x, transform.position.y, 2.67f);
+				transform.position = new Vector3(transform.position.x, transform.position.y, PonyConstants.PlayLayerZ);
 				nextSuckTimer.Looped = false;
 				nextSuckTimer.EndNoEvent();
 				sucking = false;
