@@ -67,7 +67,7 @@ public class Diaper : Toy
         poopPos.z = PonyConstants.PlayLayerZ;
         poopPos.x--;
 
-        var poop = Instantiate(DiaperDirty, poopPos, Quaternion.identity) as GameObject;
+        var poop = Instantiate(DiaperDirty, poopPos, Quaternion.identity);
         // Registered with the play items manager and parented under it so it is tracked like other
         // play items.
         Assets.Scripts.Items.PlayItemsManager.Instance.AddPlayItem(poop.GetComponent<PlayItem>());

@@ -84,8 +84,7 @@ namespace Ponies
             // the object is hidden.
             if(DraggableObject != null)
                 UpdateProperties();
-            var deltaTime = Time.deltaTime;
-            disableTimer.Update(deltaTime);
+            disableTimer.Update(Time.deltaTime);
         }
 
         public void End()

@@ -10,8 +10,7 @@ namespace Ponies
         /// </summary>
         public void Disable()
         {
-            var propChanIcon = GetComponentInParent<PropertyChangedIcon>();
-            propChanIcon.Disable();
+            GetComponentInParent<PropertyChangedIcon>().Disable();
         }
 
     }

@@ -79,11 +79,11 @@ namespace Ponies
 
             // Dividing every weight by the same constant cancels out in the weighted average.
             float constK = 0.2f;
-            float restWeight = (exponentBases[(int)pony.ponyData.Rest.CurrentValue] * PonyConstants.RestWeight) / constK;
-            float toiletWeight = (exponentBases[(int)pony.ponyData.Toilet.CurrentValue] * PonyConstants.ToiletWeight) / constK;
-            float staityWeight = (exponentBases[(int)pony.ponyData.Satiety.CurrentValue] * PonyConstants.SatietyWeight) / constK;
-            float hygieneWeight = (exponentBases[(int)pony.ponyData.Hygiene.CurrentValue] * PonyConstants.HygieneWeight) / constK;
-            float funWeight = (exponentBases[(int)pony.ponyData.Fun.CurrentValue] * PonyConstants.FunWeight) / constK;
+            float restWeight = (exponentBases[pony.ponyData.Rest.CurrentValue] * PonyConstants.RestWeight) / constK;
+            float toiletWeight = (exponentBases[pony.ponyData.Toilet.CurrentValue] * PonyConstants.ToiletWeight) / constK;
+            float staityWeight = (exponentBases[pony.ponyData.Satiety.CurrentValue] * PonyConstants.SatietyWeight) / constK;
+            float hygieneWeight = (exponentBases[pony.ponyData.Hygiene.CurrentValue] * PonyConstants.HygieneWeight) / constK;
+            float funWeight = (exponentBases[pony.ponyData.Fun.CurrentValue] * PonyConstants.FunWeight) / constK;
             
             // Weighted average of needs times 10. For example, if all needs are 10, the result is
             // 100 before the health cap.

@@ -87,7 +87,7 @@ namespace Ponies
             poniesData = DataSaveManager.Instance.GetData<Assets.Scripts.Save.Data.PPNGameData>().PoniesData;
             foreach (var item in poniesData.Ponies)
             {
-                Pony pony = (Pony)GameObject.Instantiate(PonyPrefab, transform);
+                Pony pony = GameObject.Instantiate(PonyPrefab, transform);
                 Ponies.Add(pony);
                 pony.ponyData = item;
 

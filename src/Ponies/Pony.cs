@@ -250,8 +250,7 @@ namespace Ponies
                 PonyPortrate.UpdateLocationIcon();
                 UpdatePortraitLocationIcon = false;
             }
-            float deltaTime = Time.deltaTime;
-            eventTimersBundle.UpdateTimers(deltaTime);
+            eventTimersBundle.UpdateTimers(Time.deltaTime);
 
             UpdateDataParams();
 

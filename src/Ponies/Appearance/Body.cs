@@ -404,8 +404,7 @@ namespace Ponies.Appearance
         public void SetOnPlace(Transform newTransform)
         {
             ClampBody();
-            var position = newTransform.position;
-            transform.position = position;
+            transform.position = newTransform.position;
 
             var quaternion = newTransform.rotation;
 

@@ -53,7 +53,7 @@ namespace Ponies.Appearance
                     pos = Random.value > 0.3f ? pos : Vector2.zero;
                     StartCoroutine(LookAt(pos));
 
-                    ((Assets.Plugins.RichUnity.Timers.LimitedTimer)eventTimersBundle["EyesMoving"]).TimeLimit = Random.Range(1, 4);
+                    eventTimersBundle["EyesMoving"].TimeLimit = Random.Range(1, 4);
                 }
                 // The lock lasts only one tick, so random looking resumes once LookAtNow stops
                 // being called.
@@ -65,7 +65,7 @@ namespace Ponies.Appearance
                 // Starts the clip part-way through by state: Opened gives 1-4/4 = 0, HalfClosed
                 // gives 1-2/4 = 0.5, so half-closed eyes skip the opening part.
                 animator.Play("Blink", 0, 1.0f - (((int)state + 1) /4f));
-                ((Assets.Plugins.RichUnity.Timers.LimitedTimer)eventTimersBundle["EyesBlinking"]).TimeLimit = Random.Range(3, 8);
+                eventTimersBundle["EyesBlinking"].TimeLimit = Random.Range(3, 8);
             });
 
             // Captured by the tear lambda; flipping the sign alternates eyes and throw direction
@@ -118,9 +118,7 @@ namespace Ponies.Appearance
 
         void Update()
         {
-            float deltaT = Time.deltaTime;
-            
-            eventTimersBundle.UpdateTimers(deltaT);
+            eventTimersBundle.UpdateTimers(Time.deltaTime);
         }
 
         public IEnumerator LookAt(Vector2 pos)

@@ -67,7 +67,7 @@ namespace Ponies.Appearance
                 {
                     SleepAction();
                     soundSource.PlaySound();
-                    ((LimitedTimer)eventTimersBundle["ChangeMouth"]).TimeLimit = currentClip.length + 1;
+                    eventTimersBundle["ChangeMouth"].TimeLimit = currentClip.length + 1;
                     return;
                 }
 
@@ -78,20 +78,20 @@ namespace Ponies.Appearance
                     if(Random.Range(0.0f, 1.0f) < 0.2f)
                     {
                         StartLaugh();
-                        ((LimitedTimer)eventTimersBundle["ChangeMouth"]).TimeLimit = currentClip.length;
+                        eventTimersBundle["ChangeMouth"].TimeLimit = currentClip.length;
                         return;
                     }
                 }
                 else if(pony.ponyData.mood == Mood.Crying)
                 {
                     CryAction();
-                    ((LimitedTimer)eventTimersBundle["ChangeMouth"]).TimeLimit = currentClip.length + 0.5f;
+                    eventTimersBundle["ChangeMouth"].TimeLimit = currentClip.length + 0.5f;
                     return;
                 }
 
                 // currentSpriteBundle is null until SetMouthStateByMood or StartSleep has run.
                 SetRandomSpriteInBundle(currentSpriteBundle);
-                ((LimitedTimer)eventTimersBundle["ChangeMouth"]).TimeLimit = Random.Range(3f, 6f);
+                eventTimersBundle["ChangeMouth"].TimeLimit = Random.Range(3f, 6f);
             });
 
             // Captured state toggled on each tick, so the cheeks blink on and off at random
@@ -101,7 +101,7 @@ namespace Ponies.Appearance
             {
                 EnableCheeks(enableCheeks);
                 enableCheeks = !enableCheeks;
-                ((LimitedTimer)eventTimersBundle["ChangeCheek"]).TimeLimit = Random.Range(2f, 8f);
+                eventTimersBundle["ChangeCheek"].TimeLimit = Random.Range(2f, 8f);
             });
 
             // Created paused. Feed resumes it; after one second it ends the chewing animation and
@@ -127,8 +127,7 @@ namespace Ponies.Appearance
 
         void Update()
         {
-            var deltaTime = Time.deltaTime;
-            eventTimersBundle.UpdateTimers(deltaTime);
+            eventTimersBundle.UpdateTimers(Time.deltaTime);
         }
 
         void SetRandomSpriteInBundle(SpriteBundle bundle)

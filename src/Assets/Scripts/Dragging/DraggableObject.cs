@@ -95,7 +95,7 @@ namespace Assets.Scripts.Dragging
                 if (mousePos.x <= limitLeft || mousePos.x >= limitRight)
                 {
                     //    moving camera
-                    Vector3 pos = (Vector3)Target;
+                    Vector3 pos = Target;
                     // Keep the camera's own y and z so only its x follows the dragged object.
                     pos.y = PanningCamera.transform.position.y;
                     pos.z = PanningCamera.transform.position.z;

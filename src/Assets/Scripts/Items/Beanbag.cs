@@ -30,9 +30,8 @@ namespace Assets.Scripts.Items
 		void FixedUpdate()
 		{
 			float newVelocity = rigidBody.velocity.magnitude;
-			float diff = previousVelocity - newVelocity;
 			// A speed change over 25 units in one physics step counts as a hit.
-			if (Mathf.Abs(diff) > 25f)
+			if (Mathf.Abs(previousVelocity - newVelocity) > 25f)
 			{
 				Activate();
 			}

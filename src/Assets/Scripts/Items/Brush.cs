@@ -30,8 +30,7 @@ namespace Assets.Scripts.Items
 		void FixedUpdate()
 		{
 			float newVelocity = rigidBody.velocity.magnitude;
-			float diff = previousVelocity - newVelocity;
-			if (Mathf.Abs(diff) > 25f)
+			if (Mathf.Abs(previousVelocity - newVelocity) > 25f)
 			{
 				Activate();
 			}

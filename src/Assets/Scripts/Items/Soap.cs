@@ -41,8 +41,7 @@ namespace Assets.Scripts.Items
 			{
 				// Scale goes from full size down to 0.55 plus an eighth per use; for example 2 of
 				// 4 left gives 0.8.
-				var newScale = beginScale * ((((float)SoapSize) / ((float)BubbleContainer.BubbleSize)) * 0.5f + 0.55f);
-				transform.localScale = newScale;
+				transform.localScale = beginScale * (((float)SoapSize / BubbleContainer.BubbleSize) * 0.5f + 0.55f);
 			}
 		}
 
@@ -72,8 +71,7 @@ namespace Assets.Scripts.Items
 					--SoapSize;
 					if (SoapSize > 0)
 					{
-						var newScale = beginScale * ((((float)SoapSize) / ((float)BubbleContainer.BubbleSize)) * 0.5f + 0.55f);
-						transform.localScale = newScale;
+						transform.localScale = beginScale * (((float)SoapSize / BubbleContainer.BubbleSize) * 0.5f + 0.55f);
 						((PlayItemsData.FoodData)Data).Toughness = SoapSize;
 					}
 					else

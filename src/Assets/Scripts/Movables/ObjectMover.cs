@@ -178,7 +178,7 @@ namespace Assets.Scripts.Movables
                         Assets.Scripts.Save.Data.FurnitureData.FurniturePieceData furniturePieceData =
                             ObjectToMove.FurniturePieceData;
 
-                        furniturePieceData.Position = (Vector3Data)ObjectToMove.ObjectPosition;
+                        furniturePieceData.Position = ObjectToMove.ObjectPosition;
 
                         if (ObjectToMove.Flippable)
                         {
@@ -342,8 +342,7 @@ namespace Assets.Scripts.Movables
                 {
                     if (action.Done)
                     {
-                        Ponies.Pony pon = action.Pony;
-                        pon.MoveBy(moveToX, 0);
+                        action.Pony.MoveBy(moveToX, 0);
                     }
                 }
             }

@@ -204,14 +204,14 @@ namespace Assets.Scripts.Rooms
         }
         
         private Room InstantiateRoomLeft(){
-            var backWall = ((GameObject)Instantiate(BackWallPrefab.gameObject, transform)).GetComponent<BackWall>();
+            var backWall = Instantiate(BackWallPrefab.gameObject, transform).GetComponent<BackWall>();
             float xPosition = -BackWallWidth * (LeftRoomsNumber + 1);
-            var floor = (GameObject)Instantiate(FloorPrefab, transform);
-            var ceiling = (GameObject) Instantiate(CeilingPrefab, transform);
+            var floor = Instantiate(FloorPrefab, transform);
+            var ceiling = Instantiate(CeilingPrefab, transform);
             SetXPosition(backWall.gameObject, xPosition);
             SetXPosition(floor.gameObject, xPosition);
             SetXPosition(ceiling.gameObject, xPosition);
-            var side = (GameObject) Instantiate(SideWallPrefab, transform);
+            var side = Instantiate(SideWallPrefab, transform);
             SetXPosition(side, xPosition + BackWallWidth / 2);
             SetXPosition(ClosedLeftWall, xPosition - BackWallWidth / 2);
             backWall.LeftWall = ClosedLeftWall;
@@ -252,14 +252,14 @@ namespace Assets.Scripts.Rooms
         }
 
         private Room InstantiateRoomRight(){
-            var backWall = ((GameObject)Instantiate(BackWallPrefab.gameObject, transform)).GetComponent<BackWall>();
+            var backWall = Instantiate(BackWallPrefab.gameObject, transform).GetComponent<BackWall>();
             float xPosition = BackWallWidth * (RightRoomsNumber + 1);
-            var floor = (GameObject)Instantiate(FloorPrefab, transform);
-            var ceiling = (GameObject) Instantiate(CeilingPrefab, transform);
+            var floor = Instantiate(FloorPrefab, transform);
+            var ceiling = Instantiate(CeilingPrefab, transform);
             SetXPosition(backWall.gameObject, xPosition);
             SetXPosition(floor.gameObject, xPosition);
             SetXPosition(ceiling.gameObject, xPosition);
-            var side = (GameObject) Instantiate(SideWallPrefab, transform);
+            var side = Instantiate(SideWallPrefab, transform);
             SetXPosition(side, xPosition - BackWallWidth / 2);
             SetXPosition(ClosedRightWall, xPosition + BackWallWidth / 2);
             backWall.LeftWall = side;

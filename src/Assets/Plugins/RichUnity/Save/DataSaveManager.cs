@@ -78,7 +78,7 @@ namespace Assets.Plugins.RichUnity.Save
             {
                 if (loader != null && loader.Loaded && loader.Data is T)
                 {
-                    return (T)(object)loader.Data;
+                    return (T)loader.Data;
                 }
             }
             return null;

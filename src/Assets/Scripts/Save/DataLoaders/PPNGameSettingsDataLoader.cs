@@ -33,8 +33,7 @@ namespace Assets.Scripts.Save.DataLoaders {
             var audioManager = AudioManager.Instance;
             if (PlayerPrefs.HasKey(Sound))
             {
-                var soundInt = PlayerPrefs.GetInt(Sound);
-                audioManager.SoundOn = soundInt == 1;
+                audioManager.SoundOn = PlayerPrefs.GetInt(Sound) == 1;
             }
             else
             {
@@ -43,8 +42,7 @@ namespace Assets.Scripts.Save.DataLoaders {
 
             if (PlayerPrefs.HasKey(Music))
             {
-                var musicInt = PlayerPrefs.GetInt(Music);
-                audioManager.MusicSource.mute = musicInt == 0;
+                audioManager.MusicSource.mute = PlayerPrefs.GetInt(Music) == 0;
             }
             else
             {

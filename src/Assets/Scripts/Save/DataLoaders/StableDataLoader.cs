@@ -19,8 +19,7 @@ namespace Assets.Scripts.Save.DataLoaders {
             try
             {
                 file = File.Open(filePath, FileMode.Open);
-                var stableData = (StableData) bf.Deserialize(file);
-                return stableData;
+                return (StableData)bf.Deserialize(file);
             }
             finally
             {

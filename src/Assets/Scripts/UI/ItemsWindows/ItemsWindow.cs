@@ -71,9 +71,7 @@ namespace Assets.Scripts.UI.ItemsWindows
 
 		private void UpdateBuyButton()
 		{
-			// The coin value is cast to int before the comparison, so any fractional part is
-			// ignored when deciding whether the item is affordable.
-			BuyButton.interactable = (int)MasterOfCoin.Instance.Value >= ItemDescriptions[CurrentObjectIndex].Price;
+			BuyButton.interactable = MasterOfCoin.Instance.Value >= ItemDescriptions[CurrentObjectIndex].Price;
 
 			var priceText = BuyButton.GetComponentInChildren<Text>();
 			// The price label's font marks the unaffordable state and has to follow interactable,
