@@ -81,13 +81,13 @@ namespace Ponies
             float constK = 0.2f;
             float restWeight = (exponentBases[pony.ponyData.Rest.CurrentValue] * PonyConstants.RestWeight) / constK;
             float toiletWeight = (exponentBases[pony.ponyData.Toilet.CurrentValue] * PonyConstants.ToiletWeight) / constK;
-            float staityWeight = (exponentBases[pony.ponyData.Satiety.CurrentValue] * PonyConstants.SatietyWeight) / constK;
+            float satietyWeight = (exponentBases[pony.ponyData.Satiety.CurrentValue] * PonyConstants.SatietyWeight) / constK;
             float hygieneWeight = (exponentBases[pony.ponyData.Hygiene.CurrentValue] * PonyConstants.HygieneWeight) / constK;
             float funWeight = (exponentBases[pony.ponyData.Fun.CurrentValue] * PonyConstants.FunWeight) / constK;
             
             // Weighted average of needs times 10. For example, if all needs are 10, the result is
             // 100 before the health cap.
-            Condition = Mathf.RoundToInt((((int)pony.ponyData.Rest) * restWeight + ((int)pony.ponyData.Toilet) * toiletWeight + ((int)pony.ponyData.Satiety) * staityWeight + ((int)pony.ponyData.Hygiene) * hygieneWeight + ((int)pony.ponyData.Fun) * funWeight) / (restWeight + toiletWeight + staityWeight + hygieneWeight + funWeight) * 10);
+            Condition = Mathf.RoundToInt((((int)pony.ponyData.Rest) * restWeight + ((int)pony.ponyData.Toilet) * toiletWeight + ((int)pony.ponyData.Satiety) * satietyWeight + ((int)pony.ponyData.Hygiene) * hygieneWeight + ((int)pony.ponyData.Fun) * funWeight) / (restWeight + toiletWeight + satietyWeight + hygieneWeight + funWeight) * 10);
         }
 
     }

@@ -34,14 +34,14 @@ namespace Ponies
 
             // Each localized entry holds several phrases joined by underscores; splitting gives
             // one array element per phrase.
-            char[] n = { '_' };
+            char[] phraseSeparators = { '_' };
 
-            healthPhrases = LanguageManager.Instance.GetTextValue("Phrases.Health").Split(n);
-            restPhrases = LanguageManager.Instance.GetTextValue("Phrases.Rest").Split(n);
-            satietyPhrases = LanguageManager.Instance.GetTextValue("Phrases.Satiety").Split(n);
-            toiletPhrases = LanguageManager.Instance.GetTextValue("Phrases.Toilet").Split(n);
-            hygienePhrases = LanguageManager.Instance.GetTextValue("Phrases.Hygiene").Split(n);
-            funPhrases = LanguageManager.Instance.GetTextValue("Phrases.Fun").Split(n);
+            healthPhrases = LanguageManager.Instance.GetTextValue("Phrases.Health").Split(phraseSeparators);
+            restPhrases = LanguageManager.Instance.GetTextValue("Phrases.Rest").Split(phraseSeparators);
+            satietyPhrases = LanguageManager.Instance.GetTextValue("Phrases.Satiety").Split(phraseSeparators);
+            toiletPhrases = LanguageManager.Instance.GetTextValue("Phrases.Toilet").Split(phraseSeparators);
+            hygienePhrases = LanguageManager.Instance.GetTextValue("Phrases.Hygiene").Split(phraseSeparators);
+            funPhrases = LanguageManager.Instance.GetTextValue("Phrases.Fun").Split(phraseSeparators);
         }
 
         public void UpdateNeeds()

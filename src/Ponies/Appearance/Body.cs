@@ -153,8 +153,8 @@ namespace Ponies.Appearance
                     headRight = !headRight;
                     // 40% of the time the next turn comes after a quick 0.2 to 0.45 s; otherwise
                     // it waits 1 to 4 s.
-                    var r = UnityEngine.Random.value < .4f;
-                    eventTimersBundle["HeadMoving"].TimeLimit = UnityEngine.Random.Range(r ? .2f : 1f, r ? .45f : 4f);
+                    var quickTurn = UnityEngine.Random.value < .4f;
+                    eventTimersBundle["HeadMoving"].TimeLimit = UnityEngine.Random.Range(quickTurn ? .2f : 1f, quickTurn ? .45f : 4f);
                 });
             #endregion
         }

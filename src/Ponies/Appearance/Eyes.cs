@@ -105,11 +105,11 @@ namespace Ponies.Appearance
         {
             // Casting the property to int gives its current value. For example, 4 of 10 gives 0.4,
             // which is OneFourthClosed.
-            float restPercents = (int)restProperty * 1.0f / restProperty.MaxValue;
-            if (restPercents >= 0.6)
+            float restRatio = (int)restProperty * 1.0f / restProperty.MaxValue;
+            if (restRatio >= 0.6)
                 state = State.Opened;
             else
-            if (restPercents >= 0.3)
+            if (restRatio >= 0.3)
                 state = State.OneFourthClosed;
             else
                 state = State.HalfClosed;

@@ -128,8 +128,8 @@ namespace Ponies.DialogTrees
             // The localized value holds several replies joined by '_', and one of them is picked
             // at random.
             string[] words = str.Split('_');
-            string s = words[UnityEngine.Random.Range(0, words.Length)];
-            PonyPhrasesUISpawner.instance.ShowPhrase(pony, s, Vector3.up * 3);
+            string word = words[UnityEngine.Random.Range(0, words.Length)];
+            PonyPhrasesUISpawner.instance.ShowPhrase(pony, word, Vector3.up * 3);
         }
     }
 }

@@ -20,14 +20,14 @@ namespace Assets.Scripts.Cameras
             sceneData = DataSaveManager.Instance.GetData<PPNGameData>().SceneData;
 
             var position = transform.position;
-            var smoot = GetComponent<SmoothPanningCamera>();
+            var panningCamera = GetComponent<SmoothPanningCamera>();
             position.x = sceneData.CameraPositionX;
             transform.position = position;
 
             // Movers are enabled only after the saved x is applied, so they start from the
             // restored position.
             GetComponent<SmoothMover>().enabled = true;
-            smoot.enabled = true;
+            panningCamera.enabled = true;
 
             sceneData.SceneName = SceneManager.GetActiveScene().name;
         }

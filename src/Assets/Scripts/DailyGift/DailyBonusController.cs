@@ -70,8 +70,8 @@ namespace Assets.Scripts.DailyGift
 
                     // Restart if never claimed, a day was skipped, or the last day of the cycle
                     // was taken.
-                    var isFirstVisit = stableData.DailyRewardDay == null || (daysPassed - lastRewardedDay) > 1 || (lastRewardedDay == Items.Length - 1); //or user late for a day, or yesterday was a last day
-                    if (isFirstVisit)
+                    var restartStreak = stableData.DailyRewardDay == null || (daysPassed - lastRewardedDay) > 1 || (lastRewardedDay == Items.Length - 1); //or user late for a day, or yesterday was a last day
+                    if (restartStreak)
                     {
                         currentItemIndex = 0;
                     }

@@ -17,12 +17,12 @@ namespace Assets.Scripts.DailyGift
 
         public static DateTime GetNistDateTime()
         {
-            var response = WebRequest.Create(Address);
-            using (var webResponse = response.GetResponse())
+            var request = WebRequest.Create(Address);
+            using (var webResponse = request.GetResponse())
             {
-                var dat = webResponse.Headers["date"];
+                var dateHeader = webResponse.Headers["date"];
                 // RFC 1123 header format; throws if the header is missing or differs.
-                return DateTime.ParseExact(dat, "ddd, dd MMM yyyy HH:mm:ss 'GMT'", CultureInfo.InvariantCulture.DateTimeFormat,
+                return DateTime.ParseExact(dateHeader, "ddd, dd MMM yyyy HH:mm:ss 'GMT'", CultureInfo.InvariantCulture.DateTimeFormat,
                            DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal);
             }
         }

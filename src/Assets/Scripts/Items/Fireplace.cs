@@ -45,43 +45,43 @@ namespace Assets.Scripts.Items
     /// </summary>
     public class FireplaceArea : MonoBehaviour
     {
-        UnityEventTimer damageTimer = new UnityEventTimer();
+        UnityEventTimer warmTimer = new UnityEventTimer();
 
         List<Ponies.Pony> ponies = new List<Ponies.Pony>();
 
 
-        float BeginWashTime = 4f;
-        float EndWashTime = 7f;
+        float BeginWarmTime = 4f;
+        float EndWarmTime = 7f;
 
 
         public void Start()
         {
-            damageTimer.EndedEvent.AddListener(OnDamageTimerEnded);
-            damageTimer.Looped = true;
+            warmTimer.EndedEvent.AddListener(OnWarmTimerEnded);
+            warmTimer.Looped = true;
         }
 
         private float NewTimeLimit()
         {
             // Each tick waits a random 4 to 7 seconds.
-            return UnityEngine.Random.Range(BeginWashTime, EndWashTime);
+            return UnityEngine.Random.Range(BeginWarmTime, EndWarmTime);
         }
 
-        private void OnDamageTimerEnded()
+        private void OnWarmTimerEnded()
         {
             foreach (var pony in ponies)
             {
-                var val = UnityEngine.Random.value;
+                var gainRoll = UnityEngine.Random.value;
                 // Per pony: 70% chance of a gain; of those, 50% Fun, 30% Rest, 20% Health.
-                if (val >= 0.3f)
+                if (gainRoll >= 0.3f)
                 {
-                    var val1 = UnityEngine.Random.value;
-                    if (val1 >= 0.5f) pony.AddProperty(pony.ponyData.Fun, 1);
-                    else if (val1 >= 0.2f) pony.AddProperty(pony.ponyData.Rest, 1);
+                    var propertyRoll = UnityEngine.Random.value;
+                    if (propertyRoll >= 0.5f) pony.AddProperty(pony.ponyData.Fun, 1);
+                    else if (propertyRoll >= 0.2f) pony.AddProperty(pony.ponyData.Rest, 1);
                     else pony.AddProperty(pony.ponyData.Health, 1);
                 }
 
                 // Runs once per pony, so only the last draw sets the next interval.
-                damageTimer.TimeLimit = NewTimeLimit();
+                warmTimer.TimeLimit = NewTimeLimit();
             }
         }
 
@@ -93,8 +93,8 @@ namespace Assets.Scripts.Items
                 // loop.
                 if (ponies.Count == 0)
                 {
-                    damageTimer.Looped = true;
-                    damageTimer.Start();
+                    warmTimer.Looped = true;
+                    warmTimer.Start();
                 }
                 // A pony's collider is expected one level below the Pony object.
                 ponies.Add(other.gameObject.transform.parent.GetComponent<Ponies.Pony>());
@@ -104,7 +104,7 @@ namespace Assets.Scripts.Items
         public void Update()
         {
             if (ponies.Count != 0)
-                damageTimer.Update(Time.deltaTime);
+                warmTimer.Update(Time.deltaTime);
         }
 
         /// <summary>
@@ -114,8 +114,8 @@ namespace Assets.Scripts.Items
         public void ClearFocus()
         {
             ponies.Clear();
-            damageTimer.EndNoEvent();
-            damageTimer.Looped = false;
+            warmTimer.EndNoEvent();
+            warmTimer.Looped = false;
         }
 
         private void OnTriggerExit2D(Collider2D other)

@@ -108,8 +108,8 @@ namespace Assets.Scripts.Items
 
         private void Init()
         {
-            var data = DataSaveManager.Instance.GetData<PPNGameData>();
-            if (data != null)
+            var gameData = DataSaveManager.Instance.GetData<PPNGameData>();
+            if (gameData != null)
             {
                 furnitureData = DataSaveManager.Instance.GetData<PPNGameData>().FurnitureData;
                 string sceneName = SceneManager.GetActiveScene().name;
@@ -122,8 +122,8 @@ namespace Assets.Scripts.Items
                         fp.transform.Translate(300, 300, 300);
                         Destroy(fp.gameObject);
                     }
-                    var data1 = furnitureData.FurniturePiecesDict[sceneName];
-                    foreach (var furniturePieceData in data1)
+                    var savedPieces = furnitureData.FurniturePiecesDict[sceneName];
+                    foreach (var furniturePieceData in savedPieces)
                     {
                         // A saved name with no prefab (an empty one) has nothing to rebuild; the
                         // rest are restored.

@@ -77,7 +77,7 @@ namespace Assets.Scripts.Items
 			if(gameData != null)
 			{
 				playItemsData = DataSaveManager.Instance.GetData<PPNGameData>().PlayItemsData;
-				var name = SceneManager.GetActiveScene().name;
+				var sceneName = SceneManager.GetActiveScene().name;
 				var previousPlayableObjects = GetComponentsInChildren<PlayItem>();
 				// Items already under the manager belong to the previous scene and go on every load;
 				// a saved list brings this scene's back, so nothing is doubled or carried over.
@@ -85,9 +85,9 @@ namespace Assets.Scripts.Items
 				{
 					Destroy(item.gameObject);
 				}
-				if (playItemsData.PlayItemsDict.ContainsKey(name) == true)
+				if (playItemsData.PlayItemsDict.ContainsKey(sceneName) == true)
 				{
-					List<PlayItemsData.PlayItemData> items = playItemsData.PlayItemsDict[name];
+					List<PlayItemsData.PlayItemData> items = playItemsData.PlayItemsDict[sceneName];
 					foreach (var item in items)
 					{
 						// If no description has the saved name, Find returns null and Instantiate
@@ -102,7 +102,7 @@ namespace Assets.Scripts.Items
 				{
 					// A scene seen for the first time gets an empty list so Add and Remove can
 					// index it.
-					playItemsData.PlayItemsDict.Add(name, new List<PlayItemsData.PlayItemData>());
+					playItemsData.PlayItemsDict.Add(sceneName, new List<PlayItemsData.PlayItemData>());
 				}
 			}
 		}

@@ -9,7 +9,7 @@ namespace Assets.Scripts.Items
 	/// </summary>
 	public class ShowerWashArea : MonoBehaviour
 	{
-		public UnityEventTimer DamageTimer;
+		public UnityEventTimer WashTimer;
 
 		private Ponies.Pony pony = null;
 
@@ -18,18 +18,18 @@ namespace Assets.Scripts.Items
 
 		public void Start()
 		{
-			DamageTimer.EndedEvent.AddListener(OnDamageTimerEnded);
+			WashTimer.EndedEvent.AddListener(OnWashTimerEnded);
 			// Looping keeps the pony washing for as long as it stays in the area.
-			DamageTimer.Looped = true;
+			WashTimer.Looped = true;
 		}
 
-		private void OnDamageTimerEnded()
+		private void OnWashTimerEnded()
 		{
 			if(pony != null)
 			{
 				pony.AddProperty(pony.ponyData.Hygiene, 1);
 				pony.BubbleContainer.Dec();
-				DamageTimer.TimeLimit = NewTimeLimit();
+				WashTimer.TimeLimit = NewTimeLimit();
 			}
 		}
 
@@ -41,8 +41,8 @@ namespace Assets.Scripts.Items
 				if (other.tag == "Pony")
 				{
 					pony = other.gameObject.transform.parent.GetComponent<Ponies.Pony>();
-					DamageTimer.TimeLimit = NewTimeLimit();
-					DamageTimer.Start();
+					WashTimer.TimeLimit = NewTimeLimit();
+					WashTimer.Start();
 				}
 			}
 		}
@@ -58,14 +58,14 @@ namespace Assets.Scripts.Items
 			if(pony != null)
 			{
 				// The timer advances only while a pony is tracked, so it stays paused otherwise.
-				DamageTimer.Update(Time.deltaTime);
+				WashTimer.Update(Time.deltaTime);
 			}
 		}
 
 		public void ClearFocus()
 		{
 			pony = null;
-			DamageTimer.EndNoEvent();
+			WashTimer.EndNoEvent();
 		}
 
 		private void OnTriggerExit2D(Collider2D other)

@@ -51,7 +51,7 @@ namespace Assets.Scripts.Movables
 
         private GameObject objToDestroy;
 
-        #region Mono.Behaviour methods
+        #region MonoBehaviour methods
         private void Awake()
         {
             if (Instance == null)
@@ -207,12 +207,12 @@ namespace Assets.Scripts.Movables
         {
             // Actions done on this furniture are undone before it leaves, so ponies don't stay
             // bound to it.
-            SelectablePonyInteractor pony =
+            SelectablePonyInteractor interactor =
                     ObjectToMove.transform.parent.GetComponentInChildren<SelectablePonyInteractor>();
 
-            if (pony != null)
+            if (interactor != null)
             {
-                foreach (var action in pony.Actions)
+                foreach (var action in interactor.Actions)
                 {
                     if (action.Done)
                     {
@@ -269,12 +269,12 @@ namespace Assets.Scripts.Movables
         {
             ObjectToMove.SwitchFlipX();
 
-            SelectablePonyInteractor pony =
+            SelectablePonyInteractor interactor =
                     ObjectToMove.transform.parent.GetComponentInChildren<SelectablePonyInteractor>();
 
-            if (pony != null)
+            if (interactor != null)
             {
-                foreach (var action in pony.Actions)
+                foreach (var action in interactor.Actions)
                 {
                     if (action.Done)
                     {
@@ -325,24 +325,24 @@ namespace Assets.Scripts.Movables
             }
         }
 
-        private void MoveObject(float moveToX)
+        private void MoveObject(float offsetX)
         {
-            TranslateObjectToMove(moveToX, 0);
-            MovePonies(moveToX);
+            TranslateObjectToMove(offsetX, 0);
+            MovePonies(offsetX);
         }
 
-        public void MovePonies(float moveToX)
+        public void MovePonies(float offsetX)
         {
-            SelectablePonyInteractor pony =
+            SelectablePonyInteractor interactor =
                     ObjectToMove.transform.parent.GetComponentInChildren<SelectablePonyInteractor>();
 
-            if (pony != null)
+            if (interactor != null)
             {
-                foreach (var action in pony.Actions)
+                foreach (var action in interactor.Actions)
                 {
                     if (action.Done)
                     {
-                        action.Pony.MoveBy(moveToX, 0);
+                        action.Pony.MoveBy(offsetX, 0);
                     }
                 }
             }

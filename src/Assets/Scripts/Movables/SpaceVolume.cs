@@ -48,19 +48,19 @@ namespace Assets.Scripts.Movables
                 Vector3 collidedSize = collidedObject.BoxCollider.size;
                 Vector3 thisSize = BoxCollider.size;
 
-                Rect rect = new Rect
+                Rect collidedRect = new Rect
                 {
                     size = collidedSize,
                     center = collidedObject.transform.position
                 };
 
-                Rect rect2 = new Rect
+                Rect thisRect = new Rect
                 {
                     size = thisSize,
                     center = transform.position
                 };
 
-                Rect intersection = Intersector.Intersection(rect, rect2);
+                Rect intersection = Intersector.Intersection(collidedRect, thisRect);
 
                 Vector3 scale = collidedObject.CollisionBadArea.transform.localScale;
                 scale.x = Mathf.Ceil(intersection.width);

@@ -55,26 +55,26 @@ namespace Assets.Scripts.Shadows
 			if (!UsePivotAsCenter)
 			{
 				// Keeps the shadow on its parent's pivot when it is not centred on the collider.
-				var v = transform.localPosition;
-				v.x = 0;
-				v.y = 0;
-				v.z = 0;
-				transform.localPosition = v;
+				var localPosition = transform.localPosition;
+				localPosition.x = 0;
+				localPosition.y = 0;
+				localPosition.z = 0;
+				transform.localPosition = localPosition;
 			}
 		
 			// Here we using attached collider to set position and scale for shadow
-			var vector = transform.position;
+			var position = transform.position;
 			if (UsePivotAsCenter)
-				vector.x = attachedCollider.bounds.center.x;
+				position.x = attachedCollider.bounds.center.x;
 			// Shadow always sits on the floor line, regardless of the object's height.
-			vector.y = ShadowProperties.Instance.MinY;
-			transform.position = vector;
-			var vector1 = transform.eulerAngles;
+			position.y = ShadowProperties.Instance.MinY;
+			transform.position = position;
+			var currentRotation = transform.eulerAngles;
 			// Fixed rotation so the shadow stays flat even if the parent rotates.
-			vector1.x = -90;
-			vector1.y = 0;
-			vector1.z = 0;
-			transform.eulerAngles = vector1;
+			currentRotation.x = -90;
+			currentRotation.y = 0;
+			currentRotation.z = 0;
+			transform.eulerAngles = currentRotation;
 
 			float scaleX = attachedCollider.bounds.size.x / baseScaleX;
 			transform.localScale = new Vector3(scaleX + scaleX * extraScale, scaleY, transform.localScale.z);

@@ -51,10 +51,10 @@ namespace Assets.Scripts.UI
 
 		private void ChangeLocation()
 		{
-			var pppGameDataLoader = Assets.Plugins.RichUnity.Save.DataSaveManager.Instance.GetDataLoader<Save.DataLoaders.PPNGameDataLoader>();
+			var ppnGameDataLoader = Assets.Plugins.RichUnity.Save.DataSaveManager.Instance.GetDataLoader<Save.DataLoaders.PPNGameDataLoader>();
 			// With existing save data, the game saves, loads, then goes to the saved scene without
 			// saving again. With no save data it starts pet creation.
-			if (pppGameDataLoader.SourceExists)
+			if (ppnGameDataLoader.SourceExists)
 			{
 				if (Assets.Plugins.RichUnity.Save.DataSaveManager.Instance != null)
 				{
@@ -62,8 +62,8 @@ namespace Assets.Scripts.UI
 					Assets.Plugins.RichUnity.Save.DataSaveManager.Instance.Load("HomeScene");
 				}
 					
-				var pppGameData = Assets.Plugins.RichUnity.Save.DataSaveManager.Instance.GetData<Save.Data.PPNGameData>();
-				GetComponent<LocationChange.LocationChangeProxy>().ChangeLocationNoSave(pppGameData.SceneData.SceneName);
+				var ppnGameData = Assets.Plugins.RichUnity.Save.DataSaveManager.Instance.GetData<Save.Data.PPNGameData>();
+				GetComponent<LocationChange.LocationChangeProxy>().ChangeLocationNoSave(ppnGameData.SceneData.SceneName);
 			}
 			else
 				GetComponent<LocationChange.LocationChangeProxy>().ChangeLocation("PonyCreation");

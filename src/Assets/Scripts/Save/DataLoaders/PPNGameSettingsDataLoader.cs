@@ -18,8 +18,8 @@ namespace Assets.Scripts.Save.DataLoaders {
             LanguageManager.SetDontDestroyOnLoad();
             var manager = LanguageManager.Instance;
 
-            var foundedLaguageCode = PlayerPrefs.HasKey(LanguageCode);
-            if (foundedLaguageCode)
+            var languageCodeFound = PlayerPrefs.HasKey(LanguageCode);
+            if (languageCodeFound)
             {
                 manager.ChangeLanguage(PlayerPrefs.GetString(LanguageCode));
             }
@@ -49,7 +49,7 @@ namespace Assets.Scripts.Save.DataLoaders {
                 audioManager.MusicSource.mute = false;
             }
 
-	        if (foundedLaguageCode == false)
+	        if (languageCodeFound == false)
 	            Save();
 
             return null;

@@ -60,11 +60,11 @@ namespace Assets.Scripts.UI.ItemsWindows
                 // else, when furniture width is some», with
                 // strange fractional part, Mathf.Floor() can
                 // snap pretty far away a piece offscreen
-                float width = piece.transform.position.x;
-                float truncX = Mathf.Floor(width);
+                float pieceX = piece.transform.position.x;
+                float truncX = Mathf.Floor(pieceX);
                 // A fractional part near one half keeps the half offset: 3.45 with camera x 7.8
                 // gives 7.5.
-                if (System.Math.Abs((width - truncX) - 0.5f) < 0.1f)
+                if (System.Math.Abs((pieceX - truncX) - 0.5f) < 0.1f)
                 {
                     x = Mathf.Floor(cameraX) + 0.5f;
                 }
