@@ -7,7 +7,7 @@ using UnityEngine;
 namespace Host
 {
     /// <summary>
-    /// A pony's life: the bed and the cradle in HomeScene (job "sleep"), and the engine's
+    /// A pony's life: the bed and the cradle in HomeScene, and the engine's
     /// animation clocks of the need icons and the tears (<see cref="ClipEndEvent"/>).
     /// </summary>
     public static partial class Layouts
@@ -69,7 +69,7 @@ namespace Host
         public string Method;
         public bool Looped;
         Animator animator;
-        float playing;
+        float playedTime;
 
         public static ClipEndEvent Add(GameObject go, float length, string method)
         {
@@ -86,24 +86,24 @@ namespace Host
 
         void OnEnable()
         {
-            playing = 0;
+            playedTime = 0;
         }
 
         void Update()
         {
             if (!animator.enabled)
             {
-                playing = 0;
+                playedTime = 0;
                 return;
             }
-            if (playing < 0)
+            if (playedTime < 0)
             {
                 return;
             }
-            playing += Time.deltaTime;
-            if (playing >= Length)
+            playedTime += Time.deltaTime;
+            if (playedTime >= Length)
             {
-                playing = Looped ? playing - Length : -1;
+                playedTime = Looped ? playedTime - Length : -1;
                 UnityHost.AnimationEvent(gameObject, Method);
             }
         }

@@ -34,7 +34,7 @@ namespace Host
             RegisterLocations();
         }
 
-        // Each job area adds its prefabs, scenes and Resources in a file of its own
+        // Each area adds its prefabs, scenes and Resources in a file of its own
         // (Layouts.<Area>.cs), and its part of HomeScene through the matching HomeScene... method.
         static partial void RegisterLife();
         static partial void RegisterItems();

@@ -180,10 +180,10 @@ namespace Host
 
         static string ColorText(Color color)
         {
-            return "#" + ColorUtilityHex(color.r) + ColorUtilityHex(color.g) + ColorUtilityHex(color.b);
+            return "#" + ChannelHex(color.r) + ChannelHex(color.g) + ChannelHex(color.b);
         }
 
-        static string ColorUtilityHex(float channel)
+        static string ChannelHex(float channel)
         {
             return Mathf.RoundToInt(Mathf.Clamp01(channel) * 255).ToString("X2");
         }

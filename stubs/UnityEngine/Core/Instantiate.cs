@@ -45,7 +45,7 @@ namespace UnityEngine
                 }
                 root.name = source.name + "(Clone)";
                 Transform t = root.transformComponent;
-                Transform from0 = source.transformComponent;
+                Transform sourceTransform = source.transformComponent;
                 if (position.HasValue)
                 {
                     t.SetParent(parent, false);
@@ -58,9 +58,9 @@ namespace UnityEngine
                 }
                 else
                 {
-                    t.localPositionValue = from0.position;
-                    t.localRotationValue = from0.rotation;
-                    t.localScaleValue = from0.lossyScale;
+                    t.localPositionValue = sourceTransform.position;
+                    t.localRotationValue = sourceTransform.rotation;
+                    t.localScaleValue = sourceTransform.lossyScale;
                     t.SetParent(parent, true);
                 }
                 Refresh(SubtreeComponents(root));
